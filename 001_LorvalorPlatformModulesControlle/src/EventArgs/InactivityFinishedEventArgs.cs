@@ -1,0 +1,17 @@
+using System;
+
+namespace Lorvalor.Platform.Modules.Controllers.Modern.EventArgs
+{
+    /// <summary>
+    /// Carries the name of the display whose inactivity finished.
+    /// </summary>
+    internal class InactivityFinishedEventArgs : System.EventArgs
+    {
+        public string DisplayName { get; }
+
+        public InactivityFinishedEventArgs(string displayName)
+        {
+            DisplayName = displayName;
+        }
+    }
+}

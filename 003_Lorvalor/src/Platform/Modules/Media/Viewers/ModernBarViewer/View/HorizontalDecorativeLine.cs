@@ -1,0 +1,31 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using Lorvalor.Platform.Common.Shared.Extensions;
+
+namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
+{
+    public class HorizontalDecorativeLine : Border
+    {
+
+        public HorizontalDecorativeLine()
+        {
+            BorderThickness = new Thickness(0,0,2, 0);
+            Width = 2;
+            VerticalAlignment = VerticalAlignment.Stretch;
+        }
+
+        /// <summary>
+        /// Draws a vertical line along the right edge, leaving 14% of the height empty at the top
+        /// and at the bottom; at 50 px tall the line runs from y=7 to y=43.
+        /// </summary>
+        protected override void OnRender(DrawingContext dc)
+        {
+            var bt = BorderThickness.Right;
+            var hd = ActualHeight / 100 * 14;
+            var p1 = new Point(ActualWidth - bt, hd);
+            var p2 = new Point(p1.X, ActualHeight - hd);
+            dc.DrawLine(new Pen(BorderBrush, bt), p1, p2);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Interfaces
+{
+    #region Using Directives
+
+    #endregion
+
+    public interface IKeypadAuthenticator
+    {
+        /// <summary>
+        /// Check if the given password is formatted correctly.
+        /// </summary>
+        bool CheckValid(string password);
+
+        /// <summary>
+        /// Check given <paramref name="password"/> against the current session.
+        /// </summary>
+        void Proceed(string password, Action callback);
+    }
+}

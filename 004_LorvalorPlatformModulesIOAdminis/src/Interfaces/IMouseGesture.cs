@@ -1,0 +1,21 @@
+using System.Drawing;
+namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Interfaces
+{
+    #region Using Directives
+
+    #endregion
+
+    internal interface IMouseGesture
+    {
+        /// <summary>
+        /// Lets callers query validity without ending the gesture.
+        /// </summary>
+        bool IsValid { get; }
+
+        /// <summary>
+        /// Returns true when the gesture completes as recognised at endPoint.
+        /// </summary>
+        bool End(Point endPoint);
+        void Update(Point point);
+    }
+}

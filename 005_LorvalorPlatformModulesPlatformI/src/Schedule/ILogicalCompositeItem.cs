@@ -1,0 +1,14 @@
+namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule {
+    #region using
+
+    using Lorvalor.Platform.Common.Schedule;
+
+    #endregion
+
+    /// <summary>
+    /// Wraps a single logical schedule item inside a composite.
+    /// </summary>
+    public interface ILogicalCompositeItem {
+        ILogical Item { get; set; }
+    }
+}

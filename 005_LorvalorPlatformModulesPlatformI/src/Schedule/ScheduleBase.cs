@@ -1,0 +1,559 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Lorvalor.Platform.Configuration.Types.Content;
+using Lorvalor.Platform.Configuration.Types.Schedule;
+using Lorvalor.Platform.Configuration.Utils;
+
+namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
+{
+    /// <summary>
+    /// Zakladni vlastnosti a zpusoby chovani pro jakykoliv druh <see cref="ScheduleBase{T}"/> rozvrhu.<br/>
+    /// Neimplementuje zadnou logiku ohledne prepinani sablon, to je ponechano na potomcich teto tridy.
+    /// </summary>
+    /// <typeparam name="T">Typ statickeho obsahu obsazeneho v <see cref="StaticContent"/>.</typeparam>
+    public abstract class ScheduleBase<T> where T : Platform.Configuration.Interfaces.IContentSettings
+    {
+        /// <summary>
+        /// ID tohoto plnovace (slouzi pro mapovani jednotlivych plans na schedule).
+        /// </summary>
+        public string Id { get; protected set; }
+
+        /// <summary>
+        /// Jmeno plnovace.
+        /// </summary>
+        public string Name { get; protected set; }
+
+        /// <summary>
+        /// Nastaveni prelinani plnovace.
+        /// </summary>
+        public FadingSettings Fading { get; protected set; }
+
+        /// <summary>
+        /// Seznam tagu tohoto plnovace.
+        /// </summary>
+        public List<string> Tags { get; protected set; }
+
+        /// <summary>
+        /// Informace o mediaplanu pro tento plnovac.
+        /// </summary>
+        public List<Configuration.Types.MediaPlan> MediaPlan { get; protected set; }
+
+        /// <summary>
+        /// Delka zobrazovani plnovace.
+        /// </summary>
+        public Configuration.Types.PlayLength Length { get; protected set; }
+
+        /// <summary>
+        /// Transparentnost plnovace.<br/>
+        /// double (min 0; max 1)
+        /// </summary>
+        public double Transparency { get; protected set; }
+
+        /// <summary>
+        /// Aktualni zvuk plnovace.<br/>
+        /// double (min 0; max 1)
+        /// </summary>
+        public double Volume { get; protected set; }
+
+        /// <summary>
+        /// Staticky obsah zabrany nekterym z elementu v <see cref="StaticContentSettings{T}"/>.
+        /// </summary>
+        public StaticContentSettings<T> StaticContent { get; protected set; }
+
+        /// <summary>
+        /// Konstruktor bere vstup z potomka konkretniho scheduleru.
+        /// </summary>
+        /// <param name="settings">Konfiguracni struktura pro plnovac.</param>
+        public ScheduleBase(ScheduleSettings<T> settings)
+        {
+            Id = settings.Id;
+            Name = settings.Name;
+            Fading = settings.Fading;
+            Tags = settings.Tags;
+            MediaPlan = settings.MediaPlan;
+            Length = settings.Length;
+            Transparency = settings.Transparency;
+            Volume = settings.Volume;
+            StaticContent = settings.StaticContent;
+        }
+
+        #region MediaPlan methods
+
+        /// <summary>
+        /// Zjisti, zda je element relevantni v aktualnim case.<br/>
+        /// Slouzi pro filtrovani schedulu, kde je delka Local a je v Mediaplanu uvedeno, ze nema byt zobrazen v dany cas.
+        /// </summary>
+        /// <param name="plans">Seznam rozvrhu, ktere je nutno zkontrolovat.</param>
+        /// <returns><c>true</c> pokud je mozne scheduler v tento cas zobrazit, <c>false</c> pokud ne.</returns>
+        protected bool AllowedByMediaPlan(List<Configuration.Types.MediaPlan> plans)
+        {
+            // pokud je plan == null nebo pokud je prazdny, bude zobrazen
+            if (plans == null || plans.Count == 0)
+                return true;
+
+            // pokud kterykoliv z planu bude povazovan za validni, tzn. aktualni cas je v jeho povolenem rozsahu,
+            // bude se element zobrazovat jinak ne
+            return plans.Any(p => AllowedByMediaPlan(p));
+        }
+
+        /// <summary>
+        /// Zjisti, zda je element relevantni v aktualnim case.<br/>
+        /// Slouzi pro filtrovani schedulu, kde je delka Local a je v Mediaplanu uvedeno, ze nema byt zobrazen v dany cas.
+        /// </summary>
+        /// <param name="plan">Plan, ktery je nutno zkontrolovat.</param>
+        /// <returns><c>true</c> pokud je mozne scheduler v tento cas zobrazit, <c>false</c> pokud ne.</returns>
+        protected bool AllowedByMediaPlan(Configuration.Types.MediaPlan plan)
+        {
+            return AllowedByMediaPlan(plan, DateTime.Now);
+        }
+
+        /// <summary>
+        /// Zjisti, zda je element relevantni v dany cas.<br/>
+        /// Slouzi pro filtrovani schedulu, kde je delka Local a je v Mediaplanu uvedeno, ze nema byt zobrazen v dany cas.
+        /// </summary>
+        /// <param name="plan">Plan, ktery je nutno zkontrolovat.</param>
+        /// <param name="date">Cas, ktery bude testovan oproti intervalu rozvrhu.</param>
+        /// <returns><c>true</c> pokud je mozne scheduler v tento cas zobrazit, <c>false</c> pokud ne.</returns>
+        protected bool AllowedByMediaPlan(Configuration.Types.MediaPlan plan, DateTime date)
+        {
+            if (plan == null)
+                return true;
+
+            // pokud je ParentMediaPlan != null je to eventlock a
+            // ten neobsahuje jiny vlastni time interval, proto kontrolovat pouze s ohledem na StartDate - EndDate
+            if (plan.ParentMediaPlan != null && plan.IntervalDefinition == null)
+            {
+                // A plan with a parent and no interval blocks playback: it returns false inside
+                // its StartDate–EndDate window and true everywhere else.
+                if (plan.StartDate < date && plan.EndDate > date)
+                {
+                    return false;
+                }
+
+                return true;
+            }
+
+            // These bounds are checked before any interval logic, so repeats never extend past
+            // EndDate. A null StartDate or EndDate compares false and lets the date through.
+            if (plan.StartDate > date)
+                return false;
+
+            if (plan.EndDate < date)
+                return false;
+
+            // BackgroundEvent
+            if (plan.IntervalDefinition == null)
+            {
+                if (plan.StartDate < date && plan.EndDate > date)
+                {
+                    return true;
+                }
+
+                return false;
+            }
+
+            // Day plans: the count runs from StartDate back to the checked date, so it is zero or
+            // negative once StartDate has passed. Integer division and % truncate toward zero, so
+            // the remainder test still matches every IntervalCount-th day.
+            if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Day)
+            {
+                int div = (int)(((DateTime)plan.StartDate - date).TotalDays);
+                int divdm = (int)(div / plan.IntervalDefinition.IntervalCount);
+
+                if (div % plan.IntervalDefinition.IntervalCount == 0)
+                {
+                    // ExtraInfo, when it is neither "NO" nor empty, caps the number of repeats. A
+                    // null ExtraInfo throws here, and a non-numeric one makes int.Parse throw.
+                    if (!plan.IntervalDefinition.ExtraInfo.ToUpper().Equals("NO") &&
+                        !plan.IntervalDefinition.ExtraInfo.Equals(string.Empty) &&
+                        divdm >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                    {
+                        return false;
+                    }
+
+                    int year = date.Year;
+                    int month = date.Month;
+                    int day = date.Day;
+                    int hour = ((DateTime)plan.StartDate).Hour;
+                    int minute = ((DateTime)plan.StartDate).Minute;
+                    int seconds = ((DateTime)plan.StartDate).Second;
+
+                    // The occurrence keeps the checked date's calendar day and takes only the time
+                    // of day from StartDate. Both ends are exclusive, so a date exactly at start
+                    // or end is not allowed.
+                    var start = new DateTime(year, month, day, hour, minute, seconds);
+                    // EventLength must have a value on every repeating plan. Otherwise .Value
+                    // throws InvalidOperationException.
+                    var end = start.AddSeconds(plan.EventLength.Value.TotalSeconds);
+
+                    return start < date && end > date;
+                }
+            }
+            else if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Week)
+            {
+                // Whole weeks, counted like the day case. For example, a date 15 days after
+                // StartDate gives -15/7 = -2 weeks, which is a match when IntervalCount is 2.
+                int weeksXXX = (int)(((DateTime)plan.StartDate - date).TotalDays / 7d);
+                int divdm = (int)(weeksXXX / plan.IntervalDefinition.IntervalCount);
+
+                if (weeksXXX % plan.IntervalDefinition.IntervalCount == 0)
+                {
+                    if (plan.IntervalDefinition.ExtraInfo != null &&
+                        plan.IntervalDefinition.ExtraInfo != string.Empty &&
+                        plan.IntervalDefinition.ExtraInfo.ToUpper() != "NO" &&
+                        divdm >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                    {
+                        return false;
+                    }
+
+                    bool isDay = false;
+                    // The week matches only if the checked date's weekday is one of AffectedDays.
+                    plan.IntervalDefinition.AffectedDays.ForEach(day =>
+                    {
+                        if (date.DayOfWeek == day.ToDayOfWeek())
+                        {
+                            isDay = true;
+                        }
+                    });
+
+                    if (isDay)
+                    {
+                        int year = date.Year;
+                        int month = date.Month;
+                        int day = date.Day;
+                        int hour = ((DateTime)plan.StartDate).Hour;
+                        int minute = ((DateTime)plan.StartDate).Minute;
+                        int seconds = ((DateTime)plan.StartDate).Second;
+
+                        var start = new DateTime(year, month, day, hour, minute, seconds);
+                        var end = start.AddSeconds(plan.EventLength.Value.TotalSeconds);
+
+                        return start < date && end > date;
+                    }
+                }
+            }
+            else if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Month)
+            {
+                // Months between StartDate and date, as computed by DaysTool. The repeat and cap
+                // rules are the same as for days and weeks.
+                int monthsXXX = DaysTool.GetMonthsDifference((DateTime)plan.StartDate, date);
+                int divdm = (int)(monthsXXX / plan.IntervalDefinition.IntervalCount);
+
+                if (monthsXXX % plan.IntervalDefinition.IntervalCount == 0)
+                {
+                    if (plan.IntervalDefinition.ExtraInfo != null &&
+                        plan.IntervalDefinition.ExtraInfo != string.Empty &&
+                        plan.IntervalDefinition.ExtraInfo.ToUpper() != "NO" &&
+                        divdm >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                    {
+                        return false;
+                    }
+
+                    // The monthly form needs both Day and DayOrderNumber. Without either one it
+                    // falls through to false.
+                    if (plan.IntervalDefinition.Day != null)
+                    {
+                        if (plan.IntervalDefinition.DayOrderNumber != null)
+                        {
+                            int d1 = (int)plan.IntervalDefinition.Day;
+                            int d2 = (int)plan.IntervalDefinition.DayOrderNumber;
+
+                            int iteration = 0;
+                            DateTime start = (DateTime)plan.StartDate;
+                            DateTime end = (DateTime)plan.EndDate;
+
+                            // The loop finds the d2-th occurrence of weekday d1 in the checked
+                            // month. For example, Day=Tuesday and DayOrderNumber=2 picks the
+                            // second Tuesday. If the month has no such occurrence, start and end
+                            // keep StartDate and EndDate.
+                            for (int c = 1; c <= DateTime.DaysInMonth(date.Year, date.Month); c++)
+                            {
+                                DateTime d = new DateTime(date.Year, date.Month, c);
+
+                                if ((int)d.DayOfWeek.ToWeekDay() == d1)
+                                {
+                                    if (++iteration == d2)
+                                    {
+                                        int year = date.Year;
+                                        int month = date.Month;
+                                        int day = c;
+                                        int hour = ((DateTime)plan.StartDate).Hour;
+                                        int minute = ((DateTime)plan.StartDate).Minute;
+                                        int seconds = ((DateTime)plan.StartDate).Second;
+
+                                        start = new DateTime(year, month, day, hour, minute, seconds);
+                                        end = start.AddSeconds(plan.EventLength.Value.TotalSeconds);
+                                        break;
+                                    }
+                                }
+                            }
+
+                            return start < date && end > date;
+                        }
+                    }
+                }
+            }
+
+            // Any date that doesn't fall on a matching occurrence, or has an unknown interval
+            // type, is not allowed.
+            return false;
+        }
+
+        /// <summary>
+        /// Vrati cas startu dalsiho nejblizsiho rozvrhu v seznamu.
+        /// </summary>
+        /// <param name="plans">Kolekce rozvrhu, ktere se kontroluji.</param>
+        /// <returns>Vraci <see cref="DateTime.MaxValue"/>, pokud jsou vsechny rozvrhy neplatne.</returns>
+        protected DateTime NextScheduleDateTime(List<Configuration.Types.MediaPlan> plans)
+        {
+            // This throws on a null or empty list, unlike AllowedByMediaPlan. Default(DateTime)
+            // results from individual plans win the minimum.
+            return plans.Min(p => NextScheduleDateTime(p));
+        }
+
+        /// <summary>
+        /// Vrati cas startu dalsiho rozvrhu (pokud jeste nezacal, jinak <see cref="DateTime.Now"/>).
+        /// </summary>
+        /// <param name="plan">Rozvrh, ktery se kontroluje.</param>
+        /// <returns>Vraci <see cref="DateTime.MaxValue"/>, pokud je neplatny.</returns>
+        protected DateTime NextScheduleDateTime(Configuration.Types.MediaPlan plan)
+        {
+            return NextScheduleDateTime(plan, DateTime.Now);
+        }
+
+        /// <summary>
+        /// Vrati cas startu dalsiho nejblizsiho rozvrhu v zadanem case (<paramref name="date"/>) nebo <see cref="DateTime.Now"/>.
+        /// </summary>
+        /// <param name="plan">Rozvrh, ktery se kontroluje.</param>
+        /// <param name="date">Cas, ktery se pouzije pro kontrolu rozvrhu <paramref name="plan"/>.</param>
+        /// <returns>Vraci <see cref="DateTime.MaxValue"/>, pokud je neplatny.</returns>
+        protected DateTime NextScheduleDateTime(Configuration.Types.MediaPlan plan, DateTime date)
+        {
+            // A null plan counts as starting at the reference date.
+            if (plan == null)
+                return date;
+
+            if (plan.ParentMediaPlan != null)
+            {
+                // Plans with a parent return default(DateTime), which is DateTime.MinValue, and
+                // never a real start time.
+                return new DateTime();
+            }
+
+            if (plan.StartDate > date)
+                return plan.StartDate.Value;
+
+            // BackgroundEvent
+            if (plan.IntervalDefinition == null)
+            {
+                // Without an interval, the plan plays now while date is strictly inside its
+                // window. After the window it never plays again and MaxValue is returned.
+                if ((plan.StartDate < date) && (plan.EndDate > date))
+                    return date;
+
+                return DateTime.MaxValue;
+            }
+
+            if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Day)
+            {
+                // Fractional days are kept here, so the remainder is exactly zero only when date's
+                // time of day equals StartDate's. The else branch handles all other times.
+                double div = ((DateTime)plan.StartDate - date).TotalDays;
+                double divdm = div / plan.IntervalDefinition.IntervalCount;
+                double remainder = div % plan.IntervalDefinition.IntervalCount;
+                if (remainder == 0)
+                {
+                    if (!plan.IntervalDefinition.ExtraInfo.ToUpper().Equals("NO") &&
+                        !plan.IntervalDefinition.ExtraInfo.Equals(string.Empty) &&
+                        divdm >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                    {
+                        // Once the repeat cap is reached, default(DateTime) is returned instead of
+                        // MaxValue.
+                        return new DateTime();
+                    }
+
+                    int year = date.Year;
+                    int month = date.Month;
+                    int day = date.Day;
+                    int hour = ((DateTime)plan.StartDate).Hour;
+                    int minute = ((DateTime)plan.StartDate).Minute;
+                    int seconds = ((DateTime)plan.StartDate).Second;
+
+                    var start = new DateTime(year, month, day, hour, minute, seconds);
+                    var end = start.AddSeconds(plan.EventLength.Value.TotalSeconds);
+
+                    if (start < date && end > date)
+                    {
+                        return date;
+                    }
+
+                    // If today's occurrence has already ended, the next one is IntervalCount days
+                    // later.
+                    return start > date ? start : start.AddDays(plan.IntervalDefinition.IntervalCount);
+                }
+                else
+                {
+                    int year = date.Year;
+                    int month = date.Month;
+                    int day = date.Day;
+                    int hour = ((DateTime)plan.StartDate).Hour;
+                    int minute = ((DateTime)plan.StartDate).Minute;
+                    int seconds = ((DateTime)plan.StartDate).Second;
+
+                    var start = new DateTime(year, month, day, hour, minute, seconds);
+
+                    // The remainder is zero or negative after StartDate, so this adds
+                    // IntervalCount plus the elapsed fraction. For example, IntervalCount 3 and
+                    // remainder -1.5 gives +4.5 days.
+                    return start.AddDays(plan.IntervalDefinition.IntervalCount - remainder);
+                }
+            }
+            else if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Week)
+            {
+                // The cast applies to TotalDays before the division, so this is integer week
+                // division. Dividing by IntervalCount may also truncate, depending on its type.
+                int wb = (int)((DateTime)plan.StartDate - date).TotalDays / 7;
+                double div = wb / plan.IntervalDefinition.IntervalCount;
+                double remainder = wb % plan.IntervalDefinition.IntervalCount;
+                if (remainder == 0)
+                {
+                    if (plan.IntervalDefinition.ExtraInfo != null &&
+                        plan.IntervalDefinition.ExtraInfo != string.Empty &&
+                        plan.IntervalDefinition.ExtraInfo.ToUpper() != "NO" &&
+                        div >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                    {
+                        return new DateTime();
+                    }
+
+                    bool isDay = false;
+                    plan.IntervalDefinition.AffectedDays.ForEach(day =>
+                    {
+                        if (date.DayOfWeek == day.ToDayOfWeek())
+                        {
+                            isDay = true;
+                        }
+                    });
+
+                    // If the date is not an affected weekday, no time is computed and control
+                    // reaches the default(DateTime) at the end.
+                    if (isDay)
+                    {
+                        int year = date.Year;
+                        int month = date.Month;
+                        int day = date.Day;
+                        int hour = ((DateTime)plan.StartDate).Hour;
+                        int minute = ((DateTime)plan.StartDate).Minute;
+                        int seconds = ((DateTime)plan.StartDate).Second;
+
+                        var start = new DateTime(year, month, day, hour, minute, seconds);
+                        var end = start.AddSeconds(plan.EventLength.Value.TotalSeconds);
+
+                        if (start < date && end > date)
+                        {
+                            return date;
+                        }
+
+                        // A passed occurrence moves forward by the full period in days,
+                        // IntervalCount × 7.
+                        return start > date ? start : start.AddDays(plan.IntervalDefinition.IntervalCount * 7);
+                    }
+                }
+                else
+                {
+                    int year = date.Year;
+                    int month = date.Month;
+                    int day = date.Day;
+                    int hour = ((DateTime)plan.StartDate).Hour;
+                    int minute = ((DateTime)plan.StartDate).Minute;
+                    int seconds = ((DateTime)plan.StartDate).Second;
+
+                    var start = new DateTime(year, month, day, hour, minute, seconds);
+
+                    // Here the remainder counts whole weeks but is subtracted as days.
+                    return start.AddDays((plan.IntervalDefinition.IntervalCount * 7) - remainder);
+                }
+            }
+            else if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Month)
+            {
+                int dm = DaysTool.GetMonthsDifference((DateTime)plan.StartDate, date);
+                double div = dm / plan.IntervalDefinition.IntervalCount;
+                double remainder = dm % plan.IntervalDefinition.IntervalCount;
+                if (remainder == 0)
+                {
+                    if (plan.IntervalDefinition.ExtraInfo != null &&
+                        plan.IntervalDefinition.ExtraInfo != string.Empty &&
+                        plan.IntervalDefinition.ExtraInfo.ToUpper() != "NO" &&
+                        div >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                    {
+                        return new DateTime();
+                    }
+
+                    if (plan.IntervalDefinition.Day != null)
+                    {
+                        if (plan.IntervalDefinition.DayOrderNumber != null)
+                        {
+                            int d1 = (int)plan.IntervalDefinition.Day;
+                            int d2 = (int)plan.IntervalDefinition.DayOrderNumber;
+
+                            int iteration = 0;
+                            DateTime start = (DateTime)plan.StartDate;
+                            DateTime end = (DateTime)plan.EndDate;
+
+                            for (int c = 1; c <= DateTime.DaysInMonth(date.Year, date.Month); c++)
+                            {
+                                DateTime d = new DateTime(date.Year, date.Month, c);
+
+                                if ((int)d.DayOfWeek.ToWeekDay() == d1)
+                                {
+                                    if (++iteration == d2)
+                                    {
+                                        int year = date.Year;
+                                        int month = date.Month;
+                                        int day = c;
+                                        int hour = ((DateTime)plan.StartDate).Hour;
+                                        int minute = ((DateTime)plan.StartDate).Minute;
+                                        int seconds = ((DateTime)plan.StartDate).Second;
+
+                                        start = new DateTime(year, month, day, hour, minute, seconds);
+                                        end = start.AddSeconds(plan.EventLength.Value.TotalSeconds);
+                                        break;
+                                    }
+                                }
+                            }
+
+                            if (start < date && end > date)
+                            {
+                                return date;
+                            }
+
+                            // A passed or missing occurrence moves forward by IntervalCount months
+                            // from the computed start.
+                            return start > date ? start : start.AddMonths((int)plan.IntervalDefinition.IntervalCount);
+                        }
+                    }
+                }
+                else
+                {
+                    int year = date.Year;
+                    int month = date.Month;
+                    int day = date.Day;
+                    int hour = ((DateTime)plan.StartDate).Hour;
+                    int minute = ((DateTime)plan.StartDate).Minute;
+                    int seconds = ((DateTime)plan.StartDate).Second;
+
+                    var start = new DateTime(year, month, day, hour, minute, seconds);
+
+                    // AddMonths takes an int, so the period is truncated before the shift.
+                    return start.AddMonths((int)(plan.IntervalDefinition.IntervalCount - remainder));
+                }
+            }
+
+            // Unknown interval types, and paths that return no time above, yield
+            // default(DateTime).
+            return new DateTime();
+        }
+
+        #endregion MediaPlan methods
+    }
+}
