@@ -10,4 +10,15 @@ namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.EventArgs
     /// Handler for MouseExtraEventArgs, following the standard sender and arguments pattern.
     /// </summary>
     public delegate void MouseExtraEventHandler(object sender, MouseExtraEventArgs e);
+
+    /// <summary>
+    /// Mouse event arguments carried by <see cref="MouseExtraEventHandler"/>.
+    /// </summary>
+    public class MouseExtraEventArgs : MouseEventArgs
+    {
+        public MouseExtraEventArgs(MouseButtons button, int clicks, int x, int y, int delta)
+            : base(button, clicks, x, y, delta)
+        {
+        }
+    }
 }

@@ -139,7 +139,7 @@ namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Logics
 
         protected virtual void OnAdministrativeGesture()
         {
-            AdministrativeGesture?.Invoke(this, EventArgs.Empty);
+            AdministrativeGesture?.Invoke(this, System.EventArgs.Empty);
         }
     }
 }
