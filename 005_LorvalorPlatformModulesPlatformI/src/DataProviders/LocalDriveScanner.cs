@@ -63,8 +63,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.DataProviders {
                 }
                 //recursion
                 foreach (var folder in folders) {
-                    // The trailing backslash assumes Windows paths.
-                    ScanFolder(folder + "\\", level + 1);
+                    ScanFolder(folder, level + 1);
                 }
             } catch(IOException io) {
                 _logger?.Warning(this, io);

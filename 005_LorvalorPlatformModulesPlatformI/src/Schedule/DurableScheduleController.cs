@@ -35,7 +35,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             // current content is prepared in its place before playback starts.
             if (!ReferenceEquals(_preparedContent, _schedule.CurrentContent))
             {
-                _logger.Debug(this, "Odmitl jsem obsah '" + _preparedContent.Id + "', protoze bych mel prehravat '"+ _schedule?.CurrentContent?.Id + "'.");
+                _logger.Debug(this, "Odmitl jsem obsah '" + _preparedContent?.Id + "', protoze bych mel prehravat '"+ _schedule?.CurrentContent?.Id + "'.");
                 RefusePreparedContent();
                 PrepareCurrentContent();
             }

@@ -8,7 +8,6 @@ using Lorvalor.Platform.Modules.Interfaces.Base.Interfaces;
 using Lorvalor.Platform.Configuration.Types.Schedule;
 using Lorvalor.Platform.Modules.PlatformInterface.Exceptions;
 using Lorvalor.Platform.Configuration.Types;
-using Lorvalor.Platform.Configuration.Types.Interfaces;
 
 namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 {

@@ -3,7 +3,6 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule {
 
     using System;
     using System.Reactive;
-    using Lorvalor.Platform.Common.Schedule;
     using Lorvalor.Platform.Configuration.Interfaces;
     using Lorvalor.Platform.Configuration.Types.Schedule;
     using Lorvalor.Platform.Modules.Interfaces.Base.Interfaces;

@@ -2,7 +2,6 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule {
     #region using
 
     using System;
-    using Lorvalor.Platform.Common.Schedule;
 
     #endregion
 

@@ -1,7 +1,6 @@
 namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule {
     #region using
 
-    using Lorvalor.Platform.Common.Schedule;
 
     #endregion
 

@@ -27,9 +27,9 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
         public IScheduleConstraint ScheduleConstraint
         {
             // Several plans are combined into one constraint that can schedule when any of them
-            // can. The result is rebuilt on every read, so changes to MediaPlans are picked up at
-            // once.
-            get { return MediaPlans.OrConstraints(); }
+            // can; an item without plans has no constraint. The result is rebuilt on every read,
+            // so changes to MediaPlans are picked up at once.
+            get { return MediaPlans?.OrConstraints(); }
         }
 
         public int SchedulePriority { get; set; }
@@ -41,7 +41,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
         {
             // Reading CanScheduleNow here evaluates the constraint against the current time, so
             // the text can differ between calls.
-            return $"PlaylistItem({ScheduleTime}/{SchedulePeriod}, P={ScheduleConstraint.CanScheduleNow}, Item={Item})";
+            return $"PlaylistItem({ScheduleTime}/{SchedulePeriod}, P={ScheduleConstraint.IsNullOrCanScheduleNow()}, Item={Item})";
         }
     }
 }

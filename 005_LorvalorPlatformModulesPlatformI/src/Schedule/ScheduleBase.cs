@@ -153,12 +153,11 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                 return false;
             }
 
-            // Day plans: the count runs from StartDate back to the checked date, so it is zero or
-            // negative once StartDate has passed. Integer division and % truncate toward zero, so
-            // the remainder test still matches every IntervalCount-th day.
+            // Day plans: whole days from StartDate to the checked date, so divdm counts the repeats
+            // so far for the cap below, and the remainder test matches every IntervalCount-th day.
             if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Day)
             {
-                int div = (int)(((DateTime)plan.StartDate - date).TotalDays);
+                int div = (int)((date - (DateTime)plan.StartDate).TotalDays);
                 int divdm = (int)(div / plan.IntervalDefinition.IntervalCount);
 
                 if (div % plan.IntervalDefinition.IntervalCount == 0)
@@ -193,8 +192,8 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             else if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Week)
             {
                 // Whole weeks, counted like the day case. For example, a date 15 days after
-                // StartDate gives -15/7 = -2 weeks, which is a match when IntervalCount is 2.
-                int weeksXXX = (int)(((DateTime)plan.StartDate - date).TotalDays / 7d);
+                // StartDate gives 15/7 = 2 weeks, which is a match when IntervalCount is 2.
+                int weeksXXX = (int)((date - (DateTime)plan.StartDate).TotalDays / 7d);
                 int divdm = (int)(weeksXXX / plan.IntervalDefinition.IntervalCount);
 
                 if (weeksXXX % plan.IntervalDefinition.IntervalCount == 0)
@@ -359,7 +358,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             {
                 // Fractional days are kept here, so the remainder is exactly zero only when date's
                 // time of day equals StartDate's. The else branch handles all other times.
-                double div = ((DateTime)plan.StartDate - date).TotalDays;
+                double div = (date - (DateTime)plan.StartDate).TotalDays;
                 double divdm = div / plan.IntervalDefinition.IntervalCount;
                 double remainder = div % plan.IntervalDefinition.IntervalCount;
                 if (remainder == 0)
@@ -394,26 +393,17 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                 }
                 else
                 {
-                    int year = date.Year;
-                    int month = date.Month;
-                    int day = date.Day;
-                    int hour = ((DateTime)plan.StartDate).Hour;
-                    int minute = ((DateTime)plan.StartDate).Minute;
-                    int seconds = ((DateTime)plan.StartDate).Second;
-
-                    var start = new DateTime(year, month, day, hour, minute, seconds);
-
-                    // The remainder is zero or negative after StartDate, so this adds
-                    // IntervalCount plus the elapsed fraction. For example, IntervalCount 3 and
-                    // remainder -1.5 gives +4.5 days.
-                    return start.AddDays(plan.IntervalDefinition.IntervalCount - remainder);
+                    // The remainder is the time since the last repeat began, so the next one begins
+                    // IntervalCount minus that from now. For example, IntervalCount 3 and
+                    // remainder 1.5 gives +1.5 days.
+                    return date.AddDays(plan.IntervalDefinition.IntervalCount - remainder);
                 }
             }
             else if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Week)
             {
                 // The cast applies to TotalDays before the division, so this is integer week
                 // division. Dividing by IntervalCount may also truncate, depending on its type.
-                int wb = (int)((DateTime)plan.StartDate - date).TotalDays / 7;
+                int wb = (int)(date - (DateTime)plan.StartDate).TotalDays / 7;
                 double div = wb / plan.IntervalDefinition.IntervalCount;
                 double remainder = wb % plan.IntervalDefinition.IntervalCount;
                 if (remainder == 0)
@@ -470,8 +460,9 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
                     var start = new DateTime(year, month, day, hour, minute, seconds);
 
-                    // Here the remainder counts whole weeks but is subtracted as days.
-                    return start.AddDays((plan.IntervalDefinition.IntervalCount * 7) - remainder);
+                    // The remainder counts whole weeks since the last repeated week, so this is the
+                    // same weekday in the next repeated week.
+                    return start.AddDays((plan.IntervalDefinition.IntervalCount - remainder) * 7);
                 }
             }
             else if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Month)

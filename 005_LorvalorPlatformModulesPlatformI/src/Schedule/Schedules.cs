@@ -16,7 +16,6 @@ using Lorvalor.Platform.Configuration.Types.Schedule;
 using Lorvalor.Platform.Configuration.Types.Settings;
 using Lorvalor.Platform.Configuration.Utils;
 using Lorvalor.Platform.Modules.Interfaces.Base.Interfaces;
-using Lorvalor.Platform.Modules.Interfaces.Schedule;
 using Lorvalor.Platform.Modules.PlatformInterface.Content;
 using Lorvalor.Platform.Modules.PlatformInterface.DataProviders;
 

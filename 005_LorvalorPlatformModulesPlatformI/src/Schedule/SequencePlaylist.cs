@@ -5,7 +5,6 @@ using System.Reactive;
 using System.Reactive.Subjects;
 using Lorvalor.Platform.Configuration.Interfaces;
 using Lorvalor.Platform.Configuration.Types.Schedule;
-using Lorvalor.Platform.Modules.Interfaces.Base.Events;
 using Lorvalor.Platform.Modules.Interfaces.Base.Interfaces;
 
 namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
@@ -142,6 +141,21 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
         private bool CheckMediaPlanValidity(List<Configuration.Types.MediaPlan> mediaPlan)
         {
             return AllowedByMediaPlan(mediaPlan);
+        }
+
+        public string SavePlaylistState()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void LoadPlaylistState(string playlistState)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void JumpInTime(TimeSpan time)
+        {
+            throw new NotImplementedException();
         }
     }
 }

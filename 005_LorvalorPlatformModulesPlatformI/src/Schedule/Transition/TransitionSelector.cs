@@ -3,7 +3,6 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule.Transition {
 
     using System.Windows;
     using Lorvalor.Platform.Common.Interfaces;
-    using Lorvalor.Platform.Common.Interfaces.Logging;
 
     #endregion
 

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Lorvalor.Platform.Common.Types.Modern
+{
+    /// <summary>
+    /// List used in settings.
+    /// </summary>
+    public class EList<T> : List<T>
+    {
+    }
+}

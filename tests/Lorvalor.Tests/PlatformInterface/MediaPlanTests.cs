@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using Lorvalor.Platform.Configuration.Types;
+using Lorvalor.Platform.Configuration.Types.Schedule;
+using Lorvalor.Platform.Modules.PlatformInterface.Schedule;
+using Xunit;
+using Interval = Lorvalor.Platform.Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType;
+
+namespace Lorvalor.Tests.PlatformInterface
+{
+    public class MediaPlanTests
+    {
+        private class PlanRules : ScheduleBase<TestMedium>
+        {
+            public PlanRules() : base(new SequencePlaylistSettings<TestMedium>())
+            {
+            }
+
+            public bool Allowed(MediaPlan plan, DateTime date) => AllowedByMediaPlan(plan, date);
+
+            public DateTime Next(MediaPlan plan, DateTime date) => NextScheduleDateTime(plan, date);
+        }
+
+        private static MediaPlan Plan(DateTime start, Interval type, int count, string cap, params WeekDay[] days) => new MediaPlan
+        {
+            StartDate = start,
+            EndDate = start.AddYears(1),
+            EventLength = TimeSpan.FromHours(1),
+            IntervalDefinition = new TimeIntervalDefinition
+            {
+                Type = type,
+                IntervalCount = count,
+                ExtraInfo = cap,
+                AffectedDays = new List<WeekDay>(days),
+                Day = WeekDay.Monday,
+                DayOrderNumber = 1
+            }
+        };
+
+        [Theory]
+        [InlineData(Interval.Day, "2026-01-02 10:30", "2026-01-04 10:30")]
+        [InlineData(Interval.Week, "2026-01-12 10:30", "2026-01-19 10:30")]
+        [InlineData(Interval.Month, "2026-02-02 10:30", "2026-03-02 10:30")]
+        public void RepeatCapStopsThePlanAfterItsRepeats(Interval type, string withinCap, string pastCap)
+        {
+            var plan = Plan(new DateTime(2026, 1, 5, 10, 0, 0).AddDays(type == Interval.Week ? 0 : -4), type, 1, "2", WeekDay.Monday);
+            var rules = new PlanRules();
+
+            Assert.True(rules.Allowed(plan, DateTime.Parse(withinCap)));
+            Assert.False(rules.Allowed(plan, DateTime.Parse(pastCap)));
+        }
+
+        [Theory]
+        [InlineData(Interval.Day, 3, "2026-01-02 12:00", "2026-01-04 10:00")]
+        [InlineData(Interval.Week, 2, "2026-01-13 12:00", "2026-01-20 10:00")]
+        public void NextStartIsTheNextRepeat(Interval type, int count, string now, string expected)
+        {
+            var start = type == Interval.Week ? new DateTime(2026, 1, 5, 10, 0, 0) : new DateTime(2026, 1, 1, 10, 0, 0);
+            var plan = Plan(start, type, count, string.Empty, WeekDay.Tuesday);
+
+            Assert.Equal(DateTime.Parse(expected), new PlanRules().Next(plan, DateTime.Parse(now)));
+        }
+    }
+}
