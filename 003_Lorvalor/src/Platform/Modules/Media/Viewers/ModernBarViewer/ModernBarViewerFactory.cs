@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Lorvalor.Platform.Common.Attributes;
 using Lorvalor.Platform.Common.Attributes.Enums;
-using Lorvalor.Platform.Common.Exceptions;
-using Lorvalor.Platform.Common.Features.Translations.Interfaces;
 using Lorvalor.Platform.Common.Shared.GlobalTimer;
 using Lorvalor.Platform.Modules.Interfaces.Base.Interfaces;
 using Lorvalor.Platform.Modules.Media.Interfaces.Viewer.Interfaces;

@@ -4,7 +4,6 @@ using System.Windows.Controls.Primitives;
 using Lorvalor.Platform.Common.Attributes;
 using Lorvalor.Platform.Common.Attributes.Enums;
 using Lorvalor.Platform.Common.Interfaces;
-using Lorvalor.Platform.Common.Shared.Extensions;
 using Lorvalor.Platform.Modules.Interfaces.Base.Interfaces;
 using Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.Model.Palettes;
 

@@ -68,9 +68,9 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
             try
             {
                 var dt = DateTime.Now;
-                // Characters in this set are treated as date/time format specifiers; the lambda
-                // naming calls them separators, so "separator" runs here are the value parts and
-                // the rest is literal text.
+                // Characters in this set are date/time format specifiers (the lambdas below call
+                // them separators): runs of them are formatted as numbers in the number colour,
+                // and the literal text between them is shown in the separator colour.
                 var formatSymbols = "dfFghHKmMstyz".ToCharArray();
                 var numberFg = Palette?.Number;
                 Func<Char, Boolean> isSeparator = c => formatSymbols.Contains(c);
@@ -84,14 +84,14 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
                 var allRuns = Format
                     .Split((prevChar, currChar) => isSeparator(prevChar) == isSeparator(currChar))
                     .Decide(containsSeparator,
-                        s => new Run(s) { Foreground = separatorFg },
                         s =>
                         {
                             // A lone specifier such as "H" would be read by DateTime.ToString as a
                             // standard format, so "%" forces the custom meaning.
                             if (s.Length == 1) s = "%" + s;
                             return new Run(dt.ToString(s)) { Foreground = numberFg };
-                        });
+                        },
+                        s => new Run(s) { Foreground = separatorFg });
 
                 // The whole inline collection is replaced on each tick instead of being edited in
                 // place.

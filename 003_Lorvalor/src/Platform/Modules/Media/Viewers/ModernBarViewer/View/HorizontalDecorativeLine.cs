@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Lorvalor.Platform.Common.Shared.Extensions;
 
 namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
 {

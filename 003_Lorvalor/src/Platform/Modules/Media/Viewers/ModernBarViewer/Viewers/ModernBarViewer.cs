@@ -8,14 +8,10 @@ using System.Windows.Media;
 using Lorvalor.Platform.Common;
 using Lorvalor.Platform.Common.Attributes;
 using Lorvalor.Platform.Common.Attributes.Enums;
-using Lorvalor.Platform.Common.LogObjects;
-using Lorvalor.Platform.Common.LogObjects.Constants;
-using Lorvalor.Platform.Common.LogObjects.Enums;
 using Lorvalor.Platform.Common.Shared.Interfaces;
 using Lorvalor.Platform.Common.Shared.Ui;
 using Lorvalor.Platform.Common.Shared.Ui.Converters;
 using Lorvalor.Platform.Configuration.Types;
-using Lorvalor.Platform.Configuration.Types.Log.LogCriteria;
 using Lorvalor.Platform.Configuration.Types.Settings;
 using Lorvalor.Platform.Modules.Media.Interfaces.Viewer.Delegates;
 using Lorvalor.Platform.Modules.Media.Interfaces.Viewer.Interfaces;
@@ -570,7 +566,7 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.Model
             /// </summary>
             protected virtual void OnCanExecuteChanged()
                 => Application.Current.Dispatcher.CheckedInvoke(
-                    () => CanExecuteChanged?.Invoke(this, EventArgs.Empty));
+                    () => CanExecuteChanged?.Invoke(this, System.EventArgs.Empty));
         }
     }
 }

@@ -6,11 +6,11 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
-using Lorvalor.Client.Common.Attributes;
-using Lorvalor.Client.Common.Types;
-using Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.Enums;
+using Lorvalor.Platform.Common.Attributes;
+using Lorvalor.Platform.Common.Types;
+using Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.Enums;
 
-namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View.Panels
+namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Panels
 {
 	/// <summary>
 	/// Lays out its visible children in a grid or proportional strip chosen by Visage; collapsed

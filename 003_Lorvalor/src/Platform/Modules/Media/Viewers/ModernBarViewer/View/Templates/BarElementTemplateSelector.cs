@@ -1,4 +1,4 @@
-namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View.Templates
+namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Templates
 {
     using System.Windows;
     using System.Windows.Controls;

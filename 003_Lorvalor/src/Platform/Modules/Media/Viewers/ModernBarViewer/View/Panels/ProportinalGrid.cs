@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 
-namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View.Panels
+namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Panels
 {
 	/// <summary>
 	/// Splits its area between Content and a GadgetBar stacked vertically; only Top and Bottom

@@ -1,4 +1,4 @@
-namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View
+namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
 {
     using System.ComponentModel;
     using System.Windows;
