@@ -7,7 +7,7 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard {
 	using Common.Attributes.Enums;
 	using Events;
 	using Events.Events;
-	using Interfaces.Base.Interfaces;
+	using Lorvalor.Platform.Modules.Interfaces.Base.Interfaces;
 	using DraraVex;
 	using Model;
 	using Properties;
@@ -29,6 +29,7 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard {
 
 		private IDisposable _showKeyboardEventDisp = null;
 		private IDisposable _resetKeyboardEventDisp = null;
+		private IDisposable _keyboardDragActionDisp = null;
 
 		private SettingsProcessor _settingsProcessor;
 
@@ -57,6 +58,7 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard {
 			// so an event arriving earlier is dropped.
 			_showKeyboardEventDisp = EventBus.Instance.SubscribeToEvent<ShowKeyboardEvent>(SubscribingModules.All, ShowKeyboard);
 			_resetKeyboardEventDisp = EventBus.Instance.SubscribeToEvent<ResetKeyboardEvent>(SubscribingModules.All, ResetKeyboard);
+			_keyboardDragActionDisp = EventBus.Instance.SubscribeToEvent<KeyboardDragAction>(SubscribingModules.All, DragKeyboard);
 
 			// Create popup
 			Application.Current.Dispatcher.Invoke(new Action(() => {
@@ -81,6 +83,17 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard {
 		private void ResetKeyboard(ResetKeyboardEvent obj) {
 			// bring back to default position if settings file changed
 			_keyboardPopup?.Dispatcher.Invoke(new Action(ResetPositionAnimated));
+		}
+
+		private void DragKeyboard(KeyboardDragAction e) {
+			// The popup follows the pointer so that the pointer stays in its middle.
+			_keyboardPopup?.Dispatcher.Invoke(new Action(() => {
+				if (_keyboardPopup == null) {
+					return;
+				}
+				_keyboardPopup.HorizontalOffset += e.Offset.X - _keyboardPopup.Width / 2;
+				_keyboardPopup.VerticalOffset += e.Offset.Y - _keyboardPopup.Height / 2;
+			}));
 		}
 
 		private void ShowKeyboard(ShowKeyboardEvent e) {
@@ -149,6 +162,9 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard {
 
 			_resetKeyboardEventDisp?.Dispose();
 			_resetKeyboardEventDisp = null;
+
+			_keyboardDragActionDisp?.Dispose();
+			_keyboardDragActionDisp = null;
 
 			// close popup and break bindings
 			if (_keyboardPopup != null) {

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using Lorvalor.Platform.LorvalorKiosk.WindowsInput;
 using Lorvalor.Platform.Modules.IO.Keyboard.Converters;
 using Lorvalor.Platform.Modules.IO.Keyboard.Enums;
-using Lorvalor.Platform.Modules.IO.Keyboard.Helpers;
 using Lorvalor.Platform.Modules.IO.Keyboard.Model;
 using Lorvalor.Platform.Modules.IO.Keyboard.Model.KeyAssignmentSets;
 using Lorvalor.Platform.Modules.IO.Keyboard.Model.Themes;

@@ -1,5 +1,4 @@
 using Lorvalor.Platform.Modules.IO.Keyboard.Enums;
-using Lorvalor.Platform.Modules.IO.Keyboard.KeyboardLayoutConductors;
 using DraraVex.WindowsInput.Native;
 
 namespace Lorvalor.Platform.Modules.IO.Keyboard.Model.KeyAssignmentSets

@@ -37,7 +37,7 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard.Model.Themes.Dark
     /// <summary>
     /// Special keys are nearly black, darker than the standard keys' 40 grey.
     /// </summary>
-    internal class DarkSpecialKeyPalette : DarkStandardKeyPalette 
+    internal class DarkSpecialKeyPalette : DarkStandardKeyPalette, IButtonPalette
     {
         public Brush BackgroundNormal { get; } = new SolidColorBrush(Color.FromRgb(10, 10, 10));
 

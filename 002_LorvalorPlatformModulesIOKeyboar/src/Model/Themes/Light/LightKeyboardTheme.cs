@@ -40,7 +40,7 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard.Model.Themes.Light
     /// keys.
     /// </summary>
     [ImmutableObject(true)]
-    internal class LightSpecialKeyPalette : LightStandardKeyPalette
+    internal class LightSpecialKeyPalette : LightStandardKeyPalette, IButtonPalette
     {
         public Brush BackgroundNormal { get; } = new SolidColorBrush(Color.FromRgb(240, 240, 240));
 

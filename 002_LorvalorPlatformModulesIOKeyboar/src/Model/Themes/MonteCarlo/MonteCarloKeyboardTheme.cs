@@ -33,7 +33,7 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard.Model.Themes.MonteCarlo
             (Color.FromRgb(60, 60, 60));
     }
 
-    internal class MonteCarloSpecialKeyPalette : MonteCarloStandardKeyPalette
+    internal class MonteCarloSpecialKeyPalette : MonteCarloStandardKeyPalette, IButtonPalette
     {
         public Brush BackgroundNormal { get; } = new SolidColorBrush
             (Color.FromRgb(30, 30, 35));
