@@ -5,7 +5,6 @@ using System.Linq;
 using Lorvalor.Platform.Common.Attributes;
 using Lorvalor.Platform.Common.Attributes.Enums;
 using Lorvalor.Platform.Common.Interfaces;
-using Lorvalor.Platform.Common.Logging.Enums;
 using Lorvalor.Platform.Configuration.Types.Behavior;
 using Lorvalor.Platform.Configuration.Types.Settings;
 using Lorvalor.Platform.Modules.Controllers.Modern.Types;

@@ -4,8 +4,6 @@ using System.Reactive;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using System.Windows;
-using Lorvalor.Platform.Common.Logging;
-using Lorvalor.Platform.Common.Logging.Enums;
 using Lorvalor.Platform.Common.Shared.Helpers;
 using Lorvalor.Platform.Common.Shared.Ui;
 using Lorvalor.Platform.Configuration.Settings;

@@ -12,7 +12,6 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
     using Lorvalor.Platform.Configuration.Types;
     using Lorvalor.Platform.Configuration.Types.Content;
     using Lorvalor.Platform.Configuration.Types.Settings;
-    using Lorvalor.Platform.Events.Events;
     using Lorvalor.Platform.Modules.Controllers.Modern.Types;
     using Lorvalor.Platform.Modules.Events.Events;
     using Lorvalor.Platform.Modules.Interfaces.Base.Interfaces;
@@ -30,9 +29,9 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
         private readonly VolumeController _volumeController;
 
         /// <summary>
-        /// This throws if it is read before any task has been created.
+        /// Null before any task has been created.
         /// </summary>
-        public string CurrentContentId => this._taskController.CurrentContentId;
+        public string CurrentContentId => this._taskController?.CurrentContentId;
 
         public TargetPlaybackController(ScreenTarget target, WindowsController windowsController, VolumeController volumeController, ILogger logger)
         {

@@ -327,7 +327,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
                 var runningOldTargetNames = oldSet.Where(t => t.IsRunning).Select(t => t.SystemTargetName).ToArray();
 
                 // Odstranit co už je jednou spuštěné, co je kompatibilní a může se nechat běžet a v pohodě doručit do newSetu do set.Replace;
-                foreach (var oldTarget in oldSet.Clone())
+                foreach (var oldTarget in (ScreenTargetSet)oldSet.Clone())
                 {
                     // Targets are paired by user name. A target whose current task is the same
                     // keeps running: its instance moves into newSet with the new task list, so

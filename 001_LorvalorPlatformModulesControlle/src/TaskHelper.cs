@@ -4,7 +4,6 @@ using System.Linq;
 using Lorvalor.Platform.Common.Interfaces;
 using Lorvalor.Platform.Configuration.Types.Settings;
 using Lorvalor.Platform.Modules.Interfaces.Base.Interfaces;
-using Lorvalor.Platform.Modules.Interfaces.Helpers;
 
 namespace Lorvalor.Platform.Modules.Controllers.Modern
 {

@@ -19,8 +19,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
         #region Fields
 
         /// <summary>
-        /// Null when the constructor got no task content; every member except CurrentContentId
-        /// checks for that.
+        /// Null when the constructor got no task content; every member checks for that.
         /// </summary>
         private readonly PreparedContent<MediumSettings> _currentContent;
         private readonly Func<Size> _getWindowSize;
@@ -76,7 +75,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
 
         #region Properties
 
-        public string CurrentContentId => _currentContent.ContentDetails.Id;
+        public string CurrentContentId => _currentContent?.ContentDetails?.Id;
 
         #endregion Properties
 

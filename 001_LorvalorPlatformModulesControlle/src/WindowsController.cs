@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using Lorvalor.Platform.Common.Attributes;
 using Lorvalor.Platform.Common.Attributes.Enums;
 using Lorvalor.Platform.Common.Interfaces;
-using Lorvalor.Platform.Common.Types.KeyValue;
 using Lorvalor.Platform.Modules.Controllers.Modern.Types;
 using Lorvalor.Platform.Modules.Controllers.Modern.View;
 using Lorvalor.Platform.Modules.Events;
@@ -225,13 +224,12 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
                         if (!newTargets.All(t => t.Screen.Name != screenName)) continue;
 
                         _logger.Debug(this, $"Closing top level window '{topLevel.Text}'.");
-                        // Removing the closing handler lets Close proceed without the user-close
-                        // cancellation.
+                        // Removing both handlers lets Close proceed without the user-close
+                        // cancellation and without raising UserWindowClosed, which would end the
+                        // application.
                         topLevel.FormClosing -= TopLevelFormOnFormClosing;
-                        topLevel.Close();
-                        // FormClosed is unhooked only after Close, so it has already fired and
-                        // raised UserWindowClosed for this form.
                         topLevel.FormClosed -= TopLevelWindowOnClosed;
+                        topLevel.Close();
                         _topLevelForms.Remove(screenName);
                     }
                 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace Lorvalor.Platform.Modules.Controllers.Modern.EventArgs
+namespace Lorvalor.Platform.Modules.Controllers.Modern
 {
     /// <summary>
     /// Carries the name of the display whose inactivity finished.

@@ -25,6 +25,8 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern.Types.Behavior.Actions
         {
             switch (settings.Action.Type)
             {
+                // Playing a target on a display switches the display to it.
+                case ActionType.Play:
                 case ActionType.SwitchTarget:
                     return new SwitchTargetAction(settings.Action.Display?.ToLowerInvariant().Trim(), settings.Action.Argument.Trim(), logger);
                 case ActionType.HideTarget:

@@ -1,5 +1,4 @@
 using Lorvalor.Platform.Common.Interfaces;
-using Lorvalor.Platform.Common.Logging;
 using Lorvalor.Platform.Modules.Events;
 using Lorvalor.Platform.Modules.Events.Events;
 

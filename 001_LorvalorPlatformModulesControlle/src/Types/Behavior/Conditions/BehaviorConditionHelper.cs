@@ -24,6 +24,8 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern.Types.Behavior.Conditions
             var displayName = settings.Action.Display.Trim();
             switch (settings.Condition.Type)
             {
+                // A display that is plugged in is there when the application starts.
+                case ConditionType.DisplayPlugged:
                 case ConditionType.ApplicationStart:
                     return new ApplicationStartCondition(displayName, action, logger);
                 case ConditionType.Barcode:
