@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Lorvalor.Platform.Common.Types.Legacy;
 using Lorvalor.Platform.Configuration.Enums.LocalMedia;
 using Lorvalor.Platform.Modules.PlatformInterface.DataProviders;
 using Xunit;
@@ -61,6 +62,16 @@ namespace Lorvalor.Tests.PlatformInterface
         {
             Assert.Equal(new[] { "a.jpg", "b.jpg", "c.PNG" }, Scan(LocalMediaSortStrategy.Random, SortDirection.Ascending, 0).OrderBy(n => n));
             Assert.Equal(2, Scan(LocalMediaSortStrategy.Random, SortDirection.Ascending, 0, 2).Length);
+        }
+
+        [Fact]
+        public void ScannedFilesPlayAsTheMediumOfTheirExtension()
+        {
+            var files = Scan(LocalMediaSortStrategy.Alphabetical, SortDirection.Ascending, 0)
+                .Select(name => MimeTypeConvertor.MimeTypeFromExtension(Path.GetExtension(name).ToLowerInvariant()));
+
+            Assert.Equal(new[] { "image/jpeg", "image/jpeg", "image/png" }, files);
+            Assert.Equal(MediaKind.Video, MimeTypeConvertor.MediaKindFromExtension(".mp4"));
         }
     }
 }
