@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows;
 using Lorvalor.Platform.Configuration.Types.Behavior;
 using Lorvalor.Platform.Configuration.Types.Settings;
 using Lorvalor.Platform.Modules.Controllers.Modern.Types.Behavior.Conditions;
 using Lorvalor.Platform.Modules.Controllers.Modern.Types.Behavior.Actions;
+using Lorvalor.Platform.Modules.Events;
+using Lorvalor.Platform.Modules.Events.Events;
 using Xunit;
 
 namespace Lorvalor.Tests.Controller
@@ -69,6 +73,19 @@ namespace Lorvalor.Tests.Controller
             Assert.Equal("popup", Field(showAction, "_targetName"));
             Assert.Equal(new Size(800, 600), Field(showAction, "_targetSize"));
             Assert.Equal(new Point(10, 20), Field(showAction, "_targetLocation"));
+        }
+
+        [Fact]
+        public void BlockActionsShowAndHideTemplateRegionsWhenTheirRuleStarts()
+        {
+            var sent = new List<TemplateRegionVisibilityEvent>();
+            using (EventBus.Instance.SubscribeToEvent<TemplateRegionVisibilityEvent>(SubscribingModules.All, sent.Add))
+            {
+                Assert.True(Rule(ConditionType.ApplicationStart, null, ActionType.ShowBlock, " news ").Start());
+                Assert.True(Rule(ConditionType.ApplicationStart, null, ActionType.HideBlock, "news").Start());
+            }
+
+            Assert.Equal(new[] { "news True", "news False" }, sent.Select(e => e.BlockName + " " + e.IsVisible));
         }
 
         [Fact]

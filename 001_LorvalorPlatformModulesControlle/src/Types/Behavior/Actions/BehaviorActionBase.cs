@@ -33,6 +33,10 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern.Types.Behavior.Actions
                     return new HideTargetAction(settings.Action.Display?.ToLowerInvariant().Trim(), settings.Action.Argument.Trim(), logger);
                 case ActionType.ShowTarget:
                     return new ShowTargetAction(settings.Action.Display?.ToLowerInvariant().Trim(), settings.Action.Argument.Trim(), logger);
+                case ActionType.ShowBlock:
+                    return new ShowBlockAction(settings.Action.Argument.Trim(), logger);
+                case ActionType.HideBlock:
+                    return new HideBlockAction(settings.Action.Argument.Trim(), logger);
                 default:
                     throw new NotSupportedException(settings.Action.Type.ToString());
             }

@@ -29,6 +29,14 @@ namespace Lorvalor.Platform.Configuration.Types.Behavior
         Play,
         SwitchTarget,
         ShowTarget,
-        HideTarget
+        HideTarget,
+        /// <summary>
+        /// Shows the template regions named by the argument.
+        /// </summary>
+        ShowBlock,
+        /// <summary>
+        /// Hides the template regions named by the argument.
+        /// </summary>
+        HideBlock
     }
 }
