@@ -13,20 +13,20 @@ namespace Lorvalor.Tests.Keyboard
             => new string(new[] { (char)key.UnshiftedCodePoint, (char)key.ShiftedCodePoint, (char)key.CapsLockCodePoint });
 
         [Theory]
-        [InlineData(KeyboardLayoutType.English, "EN", "Clear", "yYY", "2@2", "\"''\"", "@@@")]
-        [InlineData(KeyboardLayoutType.Czech, "CS", "Vymazat", "zZZ", "ě2Ě", "ˊˇˊ", "@@@")]
-        [InlineData(KeyboardLayoutType.Slovak, "SK", "Vymazať", "zZZ", "ľ2Ľ", "\"''\"", "úÚÚ")]
-        [InlineData(KeyboardLayoutType.GermanAustrian, "DE", "Löschen", "zZZ", "2@2", "ßẞẞ", "üÜÜ")]
-        public void EachLanguageHasItsKeys(KeyboardLayoutType layout, string language, string clear, string y, string two, string extra0, string extra1)
+        [InlineData(KeyboardLayoutType.English, "EN", "Clear", "yYY zZZ", "2@2", "\"'\"", "@@@")]
+        [InlineData(KeyboardLayoutType.Czech, "CS", "Vymazat", "zZZ yYY", "ě2Ě", "ˊˇˊ", "@@@")]
+        [InlineData(KeyboardLayoutType.Slovak, "SK", "Vymazať", "zZZ yYY", "ľ2Ľ", "\"'\"", "úÚÚ")]
+        [InlineData(KeyboardLayoutType.GermanAustrian, "DE", "Löschen", "zZZ yYY", "2@2", "ßẞẞ", "üÜÜ")]
+        public void EachLanguageHasItsKeys(KeyboardLayoutType layout, string language, string clear, string yz, string two, string extra0, string extra1)
         {
             var keys = KeyAssignmentSet.GetKeyAsignmentSet(layout);
 
             Assert.Equal(layout, keys.KeyboardLayout);
             Assert.Equal(language, keys.ButtonSwitchLanguageText);
             Assert.Equal(clear, keys.ButtonClearText);
-            Assert.Equal(y, Chars(keys.VkY));
+            Assert.Equal(yz, Chars(keys.VkY) + " " + Chars(keys.VkZ));
             Assert.Equal(two, Chars(keys.Vk2));
-            Assert.Equal(extra0.Replace("''", "'"), Chars(keys.VkExtra0));
+            Assert.Equal(extra0, Chars(keys.VkExtra0));
             Assert.Equal(extra1, Chars(keys.VkExtra1));
             Assert.Same(keys, KeyAssignmentSet.GetKeyAsignmentSet(layout));
         }
