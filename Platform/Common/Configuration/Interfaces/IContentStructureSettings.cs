@@ -11,8 +11,6 @@ namespace Lorvalor.Platform.Configuration.Interfaces
     {
         string Id { get; }
 
-        string Name { get; }
-
         List<MediaPlan> MediaPlan { get; }
 
         StaticContentSettings<T> StaticContent { get; }
