@@ -14,7 +14,11 @@ namespace Lorvalor.Platform.Modules.Events
         private static readonly object INSTANCE_LOCK = new object();
         private static EventBus _instance;
 
-        private readonly ISubject<BaseEvent> _events = Subject.Synchronize(new Subject<BaseEvent>());
+        /// <summary>
+        /// Not synchronized: each sender delivers on its own thread and holds no lock while the
+        /// subscribers run, so a subscriber may wait for another thread that sends events too.
+        /// </summary>
+        private readonly Subject<BaseEvent> _events = new Subject<BaseEvent>();
 
         protected EventBus()
         {
