@@ -36,9 +36,9 @@ namespace Lorvalor.Platform.Configuration.Settings
 
         public bool AlwaysOnTop { get; set; }
 
-        public double ResolutionX { get; set; } = 1280;
+        public double ResolutionX { get; set; }
 
-        public double ResolutionY { get; set; } = 720;
+        public double ResolutionY { get; set; }
 
         /// <summary>
         /// Window position from the display's origin, in windowed mode.
