@@ -43,15 +43,17 @@ namespace Lorvalor.Player
             var kioskBrowser = new KioskBrowser();
             keyboard.Init(new IOModuleSettings { Logger = logger });
 
+            // Both tasks end a hundred years ahead, so the bar plays for as long as the program runs.
             var today = DateTime.Today;
+            var end = today.AddYears(100);
             controller.Init(new ControllerModuleSettings
             {
                 Id = "ModernController",
                 Logger = logger,
                 TaskListComplete = new List<ContentTaskSettings>
                 {
-                    new ContentTaskSettings(today, today.AddDays(1), 0, PRIMARY_TARGET, Bar("bar", HANDICAP_TARGET, null)),
-                    new ContentTaskSettings(today, today.AddDays(1), 0, HANDICAP_TARGET,
+                    new ContentTaskSettings(today, end, 0, PRIMARY_TARGET, Bar("bar", HANDICAP_TARGET, null)),
+                    new ContentTaskSettings(today, end, 0, HANDICAP_TARGET,
                         Bar("handicap-bar", PRIMARY_TARGET, "Handicap*2, Keyboard*2, Home, Back, Forward, Reload, Logo, Time"))
                 }
             });

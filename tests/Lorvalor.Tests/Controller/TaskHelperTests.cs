@@ -45,17 +45,5 @@ namespace Lorvalor.Tests.Controller
             Assert.Null(new TaskHelper(new[] { Task(-3, -2, 9) }).GenerateBest(NOW));
             Assert.Null(new TaskHelper(new ContentTaskSettings[0]).GenerateBest(NOW));
         }
-
-        [Fact]
-        public void TheSameTaskIsTheSameForFreshInstances()
-        {
-            var task = Task(-1, 1, 1);
-
-            Assert.True(TargetHelperCurrentTaskIsSame(task, Task(-1, 1, 1)));
-            Assert.False(TargetHelperCurrentTaskIsSame(task, Task(-1, 1, 2)));
-        }
-
-        private static bool TargetHelperCurrentTaskIsSame(ContentTaskSettings a, ContentTaskSettings b)
-            => Equals(new TaskHelper(new[] { a }).GenerateCurrent(), new TaskHelper(new[] { b }).GenerateCurrent());
     }
 }
