@@ -11,7 +11,7 @@ using Lorvalor.Platform.Modules.PlatformInterface.Content;
 namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 {
     /// <summary>
-    /// Schedule which is ended with exact length.
+    /// Schedule which repeats, or ends as its play length says.
     /// </summary>
     /// <typeparam name="T"></typeparam>
     class RepeatableScheduleController<T> : ScheduleController<T>
@@ -22,7 +22,9 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             PlayLength.ContentEndedType.ParentEnd,
             PlayLength.ContentEndedType.TimeLength,
             PlayLength.ContentEndedType.Forever,
-            PlayLength.ContentEndedType.ExactTime
+            PlayLength.ContentEndedType.ExactTime,
+            PlayLength.ContentEndedType.EndContent,
+            PlayLength.ContentEndedType.Loops
         };
 
         protected DateTime _startTimestamp = DateTime.Now;
@@ -37,10 +39,12 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
         {
             get
             {
-                // A missing play length, Forever, TimeLength or ExactTime always repeats.
-                // ParentEnd repeats only when it has a positive TimeLength.
+                // A missing play length, Forever, Loops, TimeLength or ExactTime always repeats.
+                // ParentEnd repeats only when it has a positive TimeLength; EndContent plays one
+                // pass and ends.
                 return _playLength == null ||
                        _playLength.EndType == PlayLength.ContentEndedType.Forever ||
+                       _playLength.EndType == PlayLength.ContentEndedType.Loops ||
                        (_playLength.EndType == PlayLength.ContentEndedType.ParentEnd
                         && _playLength.TimeLength != null
                         && _playLength.TimeLength.Value.TotalMilliseconds > 0)
