@@ -37,11 +37,11 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard.View {
 			base.OnMouseMove(e);
 
 			// A drag starts only on mouse down with AllowDrag set. While it lasts, every move
-			// publishes the cursor position relative to the popup.
+			// publishes the cursor position relative to the popup's content, the keyboard itself.
 			if (DataContext is KeyboardViewModel vm && vm.AllowDrag) {
 				if (_dragState) {
 					EventBus.Instance.Publish(new KeyboardDragAction {
-						Offset = Mouse.GetPosition(this)
+						Offset = Mouse.GetPosition(Child)
 					});
 				}
 			}
