@@ -140,6 +140,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
 
             var tasks = GenerateTaskDictionary(settings.TaskListComplete);
             var app = Application.Current;
+            var failed = false;
 
             // Without a WPF application, no core is created. The module still reports ReadyToRun
             // and Success, and later calls through the core do nothing.
@@ -170,9 +171,14 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
                         } 
                         catch (Exception e) {
                             this._logger?.Error(this, e, "ModernController ApplyNewSettings");
+                            failed = true;
                         }
                     });
             }
+
+            // Settings that failed to apply leave the module not ready.
+            if (failed)
+                return InitResult.Failed;
 
             State = ModuleState.ReadyToRun;
 
@@ -204,11 +210,12 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
             // This is set before the dispatched teardown, so any later call, including a second
             // Unload, throws.
             _isUnloaded = true;
+            // Disposed here, so the watcher goes even when no core was ever created.
+            _screenResolutionChangeManager?.Dispose();
 
             this._controllerCore?.Dispatcher?.CheckedInvoke(
                 () =>
                 {
-                    _screenResolutionChangeManager?.Dispose();
                     // The handler is removed first, so stopping and disposing the core cannot
                     // start an application shutdown.
                     this._controllerCore.ShutdownRequested -= this.ControllerCoreOnShutdownRequested;

@@ -366,9 +366,14 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
 
             _windowsController.CloseEmptyTopLevelForms(newSet);
 
-            // v případě, že set pro nějakou obrazovku neobsahuje žádný target, vytvoříme blank target:
+            // v případě, že set pro nějakou obrazovku neobsahuje žádný target, vytvoříme blank target.
+            // It joins the set, so the next Stop or set change unloads it like any other target.
             if (!newSet.Any())
-                _contentControllers.Create(new ScreenTarget("blank_screen"), _windowsController, _volumeController, _logger);
+            {
+                var blankTarget = new ScreenTarget("blank_screen");
+                newSet.Add(blankTarget);
+                _contentControllers.Create(blankTarget, _windowsController, _volumeController, _logger);
+            }
         }
 
         #endregion
@@ -398,7 +403,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
         private System.Collections.Generic.IEnumerable<ScreenTarget> GetRunningTargets()
         {
             lock (_targetsLock)
-                return _targets.Where(t => t.IsRunning && !t.IsHidden);
+                return _targets.Where(t => t.IsRunning && !t.IsHidden).ToArray();
         }
 
         [ThreadSafety(SafetyKind.Unknown)]

@@ -51,7 +51,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
             }
 
             // zkrátit na právě začátek následujícího tasku, pokud je nejvyšší prioritoy:
-            var endTime = CalculateEndTime(best);
+            var endTime = CalculateEndTime(best, dateTime);
             // A new instance is returned, so reference comparison against the source tasks does
             // not match it.
             return new ContentTaskSettings(best.StartTime, endTime, best.Priority, best.Target, best.Content);
@@ -72,21 +72,19 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
         /// <summary>
         ///  Kolik mám pustit daný task, když je možné ho přerušit daleko dříve než je definované jeho existenční období?
         /// </summary>
-        private DateTime CalculateEndTime(ContentTaskSettings original)
+        private DateTime CalculateEndTime(ContentTaskSettings original, DateTime dateTime)
         {
             if (original == null)
                 throw new ArgumentNullException(nameof(original));
 
-            // Uses DateTime.Now rather than the dateTime passed to GenerateBest, so cut-off points
-            // are always worked out from the current time.
+            // Cut-off points are worked out from the dateTime passed to GenerateBest.
             var reference = _tasks.Where(t => !ReferenceEquals(t, original))      // nesmí to samo se sebou vyluzvávat hlášky
-                                 .ActiveBetween(DateTime.Now, original.EndTime)
+                                 .ActiveBetween(dateTime, original.EndTime)
                                  .Where(t => t.HasHigherPriority(original))     // task je možné nahradit jen lepším
                                  .ToArray();
 
             // Example: best runs 10:00–12:00, and a higher-priority task starts at 11:15, so the
-            // result ends at 11:15. A higher-priority task that has already started also counts,
-            // and its earlier start time would be returned.
+            // result ends at 11:15.
             return reference.Any() ? reference.Min(t => t.StartTime) : original.EndTime;
         }
 

@@ -109,7 +109,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
 
             // The handle is read without EnsureHandle; if the window has none, HandleHelper is
             // null here.
-            var wh = new WindowHelper(_targetWindows[newTarget.SystemTargetName]);
+            var wh = new WindowHelper(window);
 
             if (location != null)
             {
@@ -201,7 +201,8 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
             var window = LookupTargetWindow(target);
             // The entry is removed even when no window was registered, so a repeated call is
             // harmless.
-            _targetWindows.Remove(target.SystemTargetName);
+            lock (_targetWindows)
+                _targetWindows.Remove(target.SystemTargetName);
 
             System.Console.WriteLine($"----------- Closing window: {window?.GetHashCode().ToString() ?? "(null)"} -----------");
             window?.Close();
@@ -301,9 +302,11 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
             window.WindowStartupLocation = System.Windows.WindowStartupLocation.Manual;
             window.ShowActivated = false;
 
-            // The lambda captures the window, so the form keeps it referenced until the form is
-            // gone.
-            topLevelForm.SizeChanged += (sender, args) => OnTopLevelFormSizeChange(sender, window);
+            // The handler captures the window; it is unhooked when the window closes, so the form
+            // does not keep closed windows referenced.
+            EventHandler onSizeChanged = (sender, args) => OnTopLevelFormSizeChange(sender, window);
+            topLevelForm.SizeChanged += onSizeChanged;
+            window.Closed += (sender, args) => topLevelForm.SizeChanged -= onSizeChanged;
 
             // The child fills the form from its origin, e.g. a 1920x1080 form gives a rect of
             // 0,0,1920,1080.

@@ -41,14 +41,13 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern.Types
         }
 
         /// <summary>
-        /// The lock covers only creating the enumerator; enumerating while another thread changes
-        /// the list throws.
+        /// Enumerates a copy taken under the lock, so another thread may change the list meanwhile.
         /// </summary>
         public IEnumerator<ScreenTarget> GetEnumerator()
         {
             lock (_targets)
             {
-                return _targets.GetEnumerator();
+                return _targets.ToList().GetEnumerator();
             }
         }
 
@@ -56,8 +55,8 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern.Types
         {
             lock (_targets)
             {
-                // GroupBy is deferred, so grouping runs after the lock has been released.
-                return _targets.GroupBy(t => t.Screen.Name);
+                // Grouped under the lock, so the groups read the list as it was.
+                return _targets.GroupBy(t => t.Screen.Name).ToList();
             }
         }
 

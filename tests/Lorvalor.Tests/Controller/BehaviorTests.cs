@@ -82,7 +82,7 @@ namespace Lorvalor.Tests.Controller
             using (EventBus.Instance.SubscribeToEvent<TemplateRegionVisibilityEvent>(SubscribingModules.All, sent.Add))
             {
                 Assert.True(Rule(ConditionType.ApplicationStart, null, ActionType.ShowBlock, " news ").Start());
-                Assert.True(Rule(ConditionType.ApplicationStart, null, ActionType.HideBlock, "news").Start());
+                Assert.True(Rule(ConditionType.ApplicationStart, null, ActionType.HideBlock, "news", display: null).Start());
             }
 
             Assert.Equal(new[] { "news True", "news False" }, sent.Select(e => e.BlockName + " " + e.IsVisible));

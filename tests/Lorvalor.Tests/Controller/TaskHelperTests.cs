@@ -20,6 +20,9 @@ namespace Lorvalor.Tests.Controller
 
             Assert.Equal(5, current.Priority);
             Assert.Equal(higher.StartTime, current.EndTime);
+
+            var later = new TaskHelper(new[] { Task(-1, 6, 1), higher }).GenerateBest(NOW.AddHours(4));
+            Assert.Equal(NOW.AddHours(6), later.EndTime);
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern.Types.Behavior.Conditions
         {
             if (settings == null) throw new ArgumentNullException(nameof(settings));
             var action = BehaviorActionHelper.FromSettings(settings, logger);
-            var displayName = settings.Action.Display.Trim();
+            var displayName = settings.Action.Display?.Trim();
             switch (settings.Condition.Type)
             {
                 // A display that is plugged in is there when the application starts.

@@ -18,7 +18,8 @@ namespace Lorvalor.Platform.Modules.Interfaces.Base.Types
     /// </summary>
     public enum InitResult
     {
-        Success
+        Success,
+        Failed
     }
 
     /// <summary>
