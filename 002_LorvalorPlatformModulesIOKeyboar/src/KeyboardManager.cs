@@ -166,13 +166,16 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard {
 			_keyboardDragActionDisp?.Dispose();
 			_keyboardDragActionDisp = null;
 
-			// close popup and break bindings
-			if (_keyboardPopup != null) {
+			// close popup and break bindings, on the popup's own thread
+			_keyboardPopup?.Dispatcher.Invoke(new Action(() => {
+				if (_keyboardPopup == null) {
+					return;
+				}
 				_keyboardPopup.StaysOpen = false;
 				// Closing runs KeyboardPopup.OnClosed, which clears VirtualKeyboardDisplayed.
 				_keyboardPopup.IsOpen = false;
 				_keyboardPopup = null;
-			}
+			}));
 		}
 
 		public void Update(KeyboardSettingsContract settings) {
@@ -272,8 +275,11 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard {
 				_actualResetPositionStoryboard.Stop();
 				_actualResetPositionStoryboard = null;
 
-				_keyboardPopup.HorizontalOffset = 0;
-				_keyboardPopup.VerticalOffset = 0;
+				// Unload may have dropped the popup while the animation ran.
+				if (_keyboardPopup != null) {
+					_keyboardPopup.HorizontalOffset = 0;
+					_keyboardPopup.VerticalOffset = 0;
+				}
 			};
 
 			_actualResetPositionStoryboard.Begin();

@@ -9,6 +9,7 @@ namespace Lorvalor.Platform.LorvalorKiosk.WindowsInput.Native
         BACK = 0x08,
         TAB = 0x09,
         RETURN = 0x0D,
+        SHIFT = 0x10,
         CONTROL = 0x11,
         DELETE = 0x2E,
         VK_A = 0x41
