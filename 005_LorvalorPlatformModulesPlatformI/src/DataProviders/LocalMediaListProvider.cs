@@ -155,6 +155,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.DataProviders {
                     // Once more items than capacity have arrived, the new item is dropped with
                     // probability 1 - capacity/(n+1).
                     if(nextIndex >= _list.Length) {
+                        _actualListTrail++;
                         return;
                     }
                     if (nextIndex == _actualListTrail) {

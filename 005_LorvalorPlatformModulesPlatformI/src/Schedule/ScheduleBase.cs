@@ -162,9 +162,10 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
                 if (div % plan.IntervalDefinition.IntervalCount == 0)
                 {
-                    // ExtraInfo, when it is neither "NO" nor empty, caps the number of repeats. A
-                    // null ExtraInfo throws here, and a non-numeric one makes int.Parse throw.
-                    if (!plan.IntervalDefinition.ExtraInfo.ToUpper().Equals("NO") &&
+                    // ExtraInfo, when it is neither null, "NO" nor empty, caps the number of repeats.
+                    // A non-numeric one makes int.Parse throw.
+                    if (plan.IntervalDefinition.ExtraInfo != null &&
+                        !plan.IntervalDefinition.ExtraInfo.ToUpper().Equals("NO") &&
                         !plan.IntervalDefinition.ExtraInfo.Equals(string.Empty) &&
                         divdm >= int.Parse(plan.IntervalDefinition.ExtraInfo))
                     {
@@ -260,12 +261,12 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
                             int iteration = 0;
                             DateTime start = (DateTime)plan.StartDate;
-                            DateTime end = (DateTime)plan.EndDate;
+                            DateTime end = start;
 
                             // The loop finds the d2-th occurrence of weekday d1 in the checked
                             // month. For example, Day=Tuesday and DayOrderNumber=2 picks the
                             // second Tuesday. If the month has no such occurrence, start and end
-                            // keep StartDate and EndDate.
+                            // stay equal, so the date is not allowed.
                             for (int c = 1; c <= DateTime.DaysInMonth(date.Year, date.Month); c++)
                             {
                                 DateTime d = new DateTime(date.Year, date.Month, c);
@@ -335,9 +336,9 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
             if (plan.ParentMediaPlan != null)
             {
-                // Plans with a parent return default(DateTime), which is DateTime.MinValue, and
-                // never a real start time.
-                return new DateTime();
+                // Plans with a parent never give a real start time, so they return MaxValue and
+                // leave the minimum to the other plans.
+                return DateTime.MaxValue;
             }
 
             if (plan.StartDate > date)
@@ -356,20 +357,20 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
             if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Day)
             {
-                // Fractional days are kept here, so the remainder is exactly zero only when date's
-                // time of day equals StartDate's. The else branch handles all other times.
-                double div = (date - (DateTime)plan.StartDate).TotalDays;
+                // Calendar days from StartDate's day, so the remainder is zero on every day that has
+                // an occurrence, whatever date's time of day.
+                double div = (date.Date - ((DateTime)plan.StartDate).Date).TotalDays;
                 double divdm = div / plan.IntervalDefinition.IntervalCount;
                 double remainder = div % plan.IntervalDefinition.IntervalCount;
                 if (remainder == 0)
                 {
-                    if (!plan.IntervalDefinition.ExtraInfo.ToUpper().Equals("NO") &&
+                    if (plan.IntervalDefinition.ExtraInfo != null &&
+                        !plan.IntervalDefinition.ExtraInfo.ToUpper().Equals("NO") &&
                         !plan.IntervalDefinition.ExtraInfo.Equals(string.Empty) &&
                         divdm >= int.Parse(plan.IntervalDefinition.ExtraInfo))
                     {
-                        // Once the repeat cap is reached, default(DateTime) is returned instead of
-                        // MaxValue.
-                        return new DateTime();
+                        // Once the repeat cap is reached, the plan never starts again.
+                        return DateTime.MaxValue;
                     }
 
                     int year = date.Year;
@@ -393,10 +394,19 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                 }
                 else
                 {
-                    // The remainder is the time since the last repeat began, so the next one begins
-                    // IntervalCount minus that from now. For example, IntervalCount 3 and
-                    // remainder 1.5 gives +1.5 days.
-                    return date.AddDays(plan.IntervalDefinition.IntervalCount - remainder);
+                    int year = date.Year;
+                    int month = date.Month;
+                    int day = date.Day;
+                    int hour = ((DateTime)plan.StartDate).Hour;
+                    int minute = ((DateTime)plan.StartDate).Minute;
+                    int seconds = ((DateTime)plan.StartDate).Second;
+
+                    var start = new DateTime(year, month, day, hour, minute, seconds);
+
+                    // The remainder counts the days since the last repeat day, so this adds the
+                    // days left to the next one. For example, IntervalCount 3 and remainder 1 gives
+                    // +2 days.
+                    return start.AddDays(plan.IntervalDefinition.IntervalCount - remainder);
                 }
             }
             else if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Week)
@@ -413,7 +423,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                         plan.IntervalDefinition.ExtraInfo.ToUpper() != "NO" &&
                         div >= int.Parse(plan.IntervalDefinition.ExtraInfo))
                     {
-                        return new DateTime();
+                        return DateTime.MaxValue;
                     }
 
                     bool isDay = false;
@@ -425,8 +435,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                         }
                     });
 
-                    // If the date is not an affected weekday, no time is computed and control
-                    // reaches the default(DateTime) at the end.
+                    // If the date is not an affected weekday, the next start is searched below.
                     if (isDay)
                     {
                         int year = date.Year;
@@ -444,10 +453,12 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                             return date;
                         }
 
-                        // A passed occurrence moves forward by the full period in days,
-                        // IntervalCount × 7.
-                        return start > date ? start : start.AddDays(plan.IntervalDefinition.IntervalCount * 7);
+                        // After a passed occurrence the next one may be another affected day of
+                        // this week or of a later repeated week.
+                        return start > date ? start : NextAllowedStart(plan, date);
                     }
+
+                    return NextAllowedStart(plan, date);
                 }
                 else
                 {
@@ -460,9 +471,8 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
                     var start = new DateTime(year, month, day, hour, minute, seconds);
 
-                    // The remainder counts whole weeks since the last repeated week, so this is the
-                    // same weekday in the next repeated week.
-                    return start.AddDays((plan.IntervalDefinition.IntervalCount - remainder) * 7);
+                    // The next start is the first affected day of the next repeated week.
+                    return NextAllowedStart(plan, start);
                 }
             }
             else if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Month)
@@ -477,7 +487,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                         plan.IntervalDefinition.ExtraInfo.ToUpper() != "NO" &&
                         div >= int.Parse(plan.IntervalDefinition.ExtraInfo))
                     {
-                        return new DateTime();
+                        return DateTime.MaxValue;
                     }
 
                     if (plan.IntervalDefinition.Day != null)
@@ -489,7 +499,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
                             int iteration = 0;
                             DateTime start = (DateTime)plan.StartDate;
-                            DateTime end = (DateTime)plan.EndDate;
+                            DateTime end = start;
 
                             for (int c = 1; c <= DateTime.DaysInMonth(date.Year, date.Month); c++)
                             {
@@ -518,9 +528,9 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                                 return date;
                             }
 
-                            // A passed or missing occurrence moves forward by IntervalCount months
-                            // from the computed start.
-                            return start > date ? start : start.AddMonths((int)plan.IntervalDefinition.IntervalCount);
+                            // After a passed or missing occurrence, the next one is the ordered
+                            // weekday of a later repeated month.
+                            return start > date ? start : NextAllowedStart(plan, date);
                         }
                     }
                 }
@@ -535,14 +545,30 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
                     var start = new DateTime(year, month, day, hour, minute, seconds);
 
-                    // AddMonths takes an int, so the period is truncated before the shift.
-                    return start.AddMonths((int)(plan.IntervalDefinition.IntervalCount - remainder));
+                    // The next start is the ordered weekday of the next repeated month.
+                    return NextAllowedStart(plan, start);
                 }
             }
 
-            // Unknown interval types, and paths that return no time above, yield
-            // default(DateTime).
-            return new DateTime();
+            // Unknown interval types, and monthly plans without Day or DayOrderNumber, never
+            // start.
+            return DateTime.MaxValue;
+        }
+
+        /// <summary>
+        /// Vrati nejblizsi start rozvrhu v nekterem z dalsich dnu po <paramref name="date"/>, v case dne ze StartDate.
+        /// </summary>
+        /// <returns>Vraci <see cref="DateTime.MaxValue"/>, pokud pred EndDate zadny neni.</returns>
+        private DateTime NextAllowedStart(Configuration.Types.MediaPlan plan, DateTime date)
+        {
+            for (var start = date.Date.AddDays(1).Add(((DateTime)plan.StartDate).TimeOfDay); start < plan.EndDate; start = start.AddDays(1))
+            {
+                // A day has a start when the plan allows the moment just after it.
+                if (AllowedByMediaPlan(plan, start.AddTicks(1)))
+                    return start;
+            }
+
+            return DateTime.MaxValue;
         }
 
         #endregion MediaPlan methods

@@ -34,7 +34,11 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
         #region Private events
 
-        private readonly Subject<PreparedContent<T>> _onPrepared = new Subject<PreparedContent<T>>();
+        /// <summary>
+        /// Synchronized, so preparations that end at the same time reach subscribers one after
+        /// another.
+        /// </summary>
+        private readonly ISubject<PreparedContent<T>> _onPrepared = Subject.Synchronize(new Subject<PreparedContent<T>>());
 
         #endregion Private events
 

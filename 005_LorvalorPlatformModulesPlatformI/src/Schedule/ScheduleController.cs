@@ -77,6 +77,8 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
         private IDisposable _playlistTimeOverDisposable;
 
+        private IDisposable _scheduleEndReachedDisposable;
+
         protected PlayLengthHandler _playlistTimeOverHandler;
 
         protected readonly ISchedule<T> _schedule;
@@ -217,13 +219,15 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
                 _playlistTimeOverHandler = new PlayLengthHandler(_playLength, (INiceLogger)_logger);
                 // The end notice may arrive on another thread, so it is marshalled to the
-                // dispatcher.
+                // dispatcher. A subscription left by an earlier Start is released first.
+                _playlistTimeOverDisposable?.Dispose();
                 _playlistTimeOverDisposable = _playlistTimeOverHandler.EndedObs.Subscribe(_ =>
                         Dispatcher.CheckedInvoke(OnScheduleEnded)
                     );
 
                 _playlistTimeOverHandler.Start(new List<IObservable<Unit>>());
-                _scheduleEndReached.Subscribe(_ => Dispatcher.CheckedInvoke(OnScheduleEnded));
+                _scheduleEndReachedDisposable?.Dispose();
+                _scheduleEndReachedDisposable = _scheduleEndReached.Subscribe(_ => Dispatcher.CheckedInvoke(OnScheduleEnded));
                 // Requests the first item; it appears once the item prepared in the constructor is
                 // ready.
                 RequestMoveToNextContent();
@@ -380,7 +384,12 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             {
                 _logger?.LogClientMsg(this, LogCriteria.Type.Error, ex);
                 // On failure another advance is requested rather than staying on the item that
-                // failed.
+                // failed. With nothing shown yet, ScheduleForward would not move past it, so the
+                // failed item is marked played here.
+                if (_currentContent == null)
+                {
+                    _schedule.ItemPlayFinished(_schedule.CurrentContent);
+                }
                 RequestMoveToNextContent();
             }
 

@@ -233,18 +233,19 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
         public void Reset()
         {
-            // The cache is cleared first, so the next access blocks on the new provider's list
-            // instead of serving the stale one.
+            // The cache is cleared and the new provider made under one lock, so the next access
+            // blocks on the new provider's list instead of serving the stale one. The index lock is
+            // taken inside the list lock, in the same order as everywhere else.
             lock (_listCacheLock)
             {
                 _listCache = null;
-            }
 
-            ScanForMedia();
+                ScanForMedia();
 
-            lock (_currentIndexLock)
-            {
-                CurrentIndex = 0;
+                lock (_currentIndexLock)
+                {
+                    CurrentIndex = 0;
+                }
             }
         }
 

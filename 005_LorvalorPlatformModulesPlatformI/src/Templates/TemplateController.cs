@@ -289,10 +289,10 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Templates
                 try
                 {
                     var operations = new ContentStructureConverter<T>(_prepareContentMethod, Logger);
-                    // A region whose conversion yields null is skipped and gets no entry, so
-                    // Volume, IsMuted, Start and Stop never reach it.
+                    // A region whose conversion yields null, or no content, is skipped and gets no
+                    // entry, so Volume, IsMuted, Start and Stop never reach it.
                     var ready = operations.Convert(region.RegionContent, region.Size, false);
-                    if (ready == null)
+                    if (ready?.Content == null)
                     {
                         continue;
                     }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Lorvalor.Platform.Common.Types.Legacy;
 using Lorvalor.Platform.Configuration.Enums.LocalMedia;
 using Lorvalor.Platform.Modules.PlatformInterface.DataProviders;
@@ -62,6 +63,21 @@ namespace Lorvalor.Tests.PlatformInterface
         {
             Assert.Equal(new[] { "a.jpg", "b.jpg", "c.PNG" }, Scan(LocalMediaSortStrategy.Random, SortDirection.Ascending, 0).OrderBy(n => n));
             Assert.Equal(2, Scan(LocalMediaSortStrategy.Random, SortDirection.Ascending, 0, 2).Length);
+
+            // A sample of one from forty files keeps each about 12 times in 500 scans; a bias
+            // towards the files scanned last keeps some of them 40 times or more.
+            for (var i = 0; i < 40; i++)
+                Write(Path.Combine("many", "f" + i + ".jpg"), 1, 1);
+            var provider = new LocalMediaListProvider(Path.Combine(_root, "many"), 1, LocalMediaSortStrategy.Random,
+                SortDirection.Ascending, 0, new[] { ".jpg" }, new string[0], new TestLogger());
+            var kept = Enumerable.Range(0, 500).SelectMany(_ =>
+            {
+                // The sampler seeds its random numbers from the clock's milliseconds.
+                Thread.Sleep(1);
+                provider.RunScanner();
+                return provider.GetListWait().Select(p => Path.GetFileName(p));
+            }).GroupBy(name => name);
+            Assert.True(kept.Max(group => group.Count()) < 30);
         }
 
         [Fact]

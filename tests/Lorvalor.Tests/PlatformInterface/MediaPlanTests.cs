@@ -48,17 +48,50 @@ namespace Lorvalor.Tests.PlatformInterface
 
             Assert.True(rules.Allowed(plan, DateTime.Parse(withinCap)));
             Assert.False(rules.Allowed(plan, DateTime.Parse(pastCap)));
+            Assert.Equal(DateTime.MaxValue, rules.Next(plan, DateTime.Parse(pastCap)));
         }
 
         [Theory]
         [InlineData(Interval.Day, 3, "2026-01-02 12:00", "2026-01-04 10:00")]
         [InlineData(Interval.Week, 2, "2026-01-13 12:00", "2026-01-20 10:00")]
+        [InlineData(Interval.Day, 1, "2026-01-02 10:30", "2026-01-02 10:30")]
+        [InlineData(Interval.Week, 2, "2026-01-19 12:00", "2026-01-20 10:00")]
+        [InlineData(Interval.Week, 2, "2026-01-18 12:00", "2026-01-20 10:00")]
+        [InlineData(Interval.Month, 2, "2026-02-10 12:00", "2026-03-02 10:00")]
         public void NextStartIsTheNextRepeat(Interval type, int count, string now, string expected)
         {
             var start = type == Interval.Week ? new DateTime(2026, 1, 5, 10, 0, 0) : new DateTime(2026, 1, 1, 10, 0, 0);
             var plan = Plan(start, type, count, string.Empty, WeekDay.Tuesday);
 
             Assert.Equal(DateTime.Parse(expected), new PlanRules().Next(plan, DateTime.Parse(now)));
+        }
+
+        [Fact]
+        public void MonthWithoutTheOrderedWeekdayHasNoOccurrence()
+        {
+            var plan = Plan(new DateTime(2026, 1, 1, 10, 0, 0), Interval.Month, 1, string.Empty);
+            plan.IntervalDefinition.DayOrderNumber = 5;
+            var rules = new PlanRules();
+
+            Assert.False(rules.Allowed(plan, DateTime.Parse("2026-01-20 12:00")));
+            Assert.True(rules.Allowed(plan, DateTime.Parse("2026-03-30 10:30")));
+            Assert.Equal(DateTime.Parse("2026-03-30 10:00"), rules.Next(plan, DateTime.Parse("2026-01-20 12:00")));
+        }
+
+        [Fact]
+        public void PlansWithoutStartsOfTheirOwnLeaveTheNextStartToOthersAndNoCapIsNone()
+        {
+            var rules = new PlanRules();
+            var daily = Plan(new DateTime(2026, 1, 1, 10, 0, 0), Interval.Day, 1, null);
+            Assert.True(rules.Allowed(daily, DateTime.Parse("2026-01-03 10:30")));
+
+            var eventLock = Plan(new DateTime(2026, 1, 1, 10, 0, 0), Interval.Day, 1, null);
+            eventLock.ParentMediaPlan = daily;
+            var monthly = Plan(new DateTime(2026, 1, 1, 10, 0, 0), Interval.Month, 1, string.Empty);
+            monthly.IntervalDefinition.Day = null;
+
+            Assert.Equal(DateTime.MaxValue, rules.Next(eventLock, DateTime.Parse("2026-01-03 12:00")));
+            Assert.Equal(DateTime.MaxValue, rules.Next(monthly, DateTime.Parse("2026-01-03 12:00")));
         }
     }
 }

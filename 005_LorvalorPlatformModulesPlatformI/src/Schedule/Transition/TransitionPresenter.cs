@@ -95,10 +95,17 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule.Transition
                 _followingContent.Child = null;
             }
 
+            // The shown element lets go of its display too, so that display can be hosted again.
+            if (_activeContent != null)
+            {
+                _activeContent.Child = null;
+            }
+
             // Removes every hosted element, the shown one included, without raising
             // TransitionCompleted.
             Children.Clear();
             _followingContent = null;
+            _activeContent = null;
         }
 
         private void BeginTransition(TransitionBorder followingElement)
@@ -109,6 +116,13 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule.Transition
             if (transition == null)
             {
                 throw new ArgumentNullException("Transition && TransitionSelector");
+            }
+
+            // A transition chosen by the selector reports its completion here too, once.
+            if (transition != _transition)
+            {
+                transition.TransitionCompleted -= TransitionOnTransitionCompleted;
+                transition.TransitionCompleted += TransitionOnTransitionCompleted;
             }
 
             transition.BeginTransition(this, _activeContent, followingElement);
