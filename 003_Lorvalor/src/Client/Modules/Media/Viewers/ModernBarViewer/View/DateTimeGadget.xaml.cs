@@ -108,8 +108,11 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View
 
             Func<string, Run> runFromString = s =>
             {
-                if (!containsSeparator(s))
+                if (containsSeparator(s))
                 {
+                    // A lone specifier such as "H" would be read by DateTime.ToString as a
+                    // standard format, so "%" forces the custom meaning.
+                    if (s.Length == 1) s = "%" + s;
                     var number = new Run(dt.ToString(s))
                     {
                         Foreground = numberFg

@@ -88,6 +88,7 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View
             _refreshTimer = new GlobalTimer(REFRESH_INTERVAL);
             _refreshTimer.Elapsed += RefreshTimer_Elapsed;
             Unloaded += OnUnloaded;
+            Loaded += OnLoaded;
         }
 
         #endregion
@@ -111,12 +112,26 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View
             // first tick.
             UpdateInformation();
             Visibility = Visibility.Visible;
+            // The timer of the constructor or of an earlier Show is replaced, not left running.
+            _refreshTimer?.Dispose();
             _refreshTimer = new GlobalTimer(REFRESH_INTERVAL);
             _refreshTimer.Elapsed += RefreshTimer_Elapsed;
         }
         private void OnUnloaded(object sender, RoutedEventArgs routedEventArgs)
         {
             _refreshTimer?.Dispose();
+        }
+
+        /// <summary>
+        /// A visible gadget loaded again, e.g. after a tab switch, gets back the timer that
+        /// OnUnloaded disposed.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs routedEventArgs)
+        {
+            if (Visibility == Visibility.Visible)
+            {
+                Show();
+            }
         }
 
         private void RefreshTimer_Elapsed(object sender, ElapsedEventArgs e)

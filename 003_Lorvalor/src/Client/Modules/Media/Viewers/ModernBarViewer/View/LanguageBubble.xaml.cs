@@ -87,12 +87,12 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View
 
         private static void CulturePropertyChangedCallback(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            // A null culture throws here because TwoLetterISOLanguageName is read without a check.
+            // A null culture, as when the binding source becomes null, shows no sign.
             var obj = (LanguageBubble)sender;
             var newCulture = (CultureInfo)args.NewValue;
             // For example, "en-US" gives "en", which becomes "EN". ToUpper uses the current
             // culture.
-            var newLangSign = newCulture.TwoLetterISOLanguageName.ToUpper();
+            var newLangSign = newCulture?.TwoLetterISOLanguageName.ToUpper();
             obj.LanguageSign = newLangSign;
         }
     }

@@ -317,7 +317,7 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.ViewModel
             Palette.Time.Number = model.TimePaletteNumber;
             Palette.Time.Separator = model.TimePaletteSeparator;
             Palette.Date.Number = model.DatePaletteNumber;
-            Palette.Date.Separator = model.TimePaletteSeparator;
+            Palette.Date.Separator = model.DatePaletteSeparator;
 
             Palette.ActiveLogo.Normal = model.LogoPaletteNormal;
             Palette.ActiveLogo.Active = model.LogoPaletteActive;

@@ -21,9 +21,7 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.ViewModel
                 }
 
                 _format = value;
-                // Raises a change for IsVisible, not Format, so bindings that watch Format alone
-                // are not told about the change.
-                OnPropertyChanged(nameof(IsVisible));
+                OnPropertyChanged(nameof(Format));
             }
         }
 

@@ -57,11 +57,15 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.Viewers
             set
             {
                 _medium = value;
-                // Each new medium builds a fresh view model. Commands bound to the old one are not
-                // carried over.
+                // Each new medium builds a fresh view model; the browser already bound, if any, is
+                // bound to it again.
                 BarSettingsContract settingsContract = GetSettingsContract(_medium.Parameters);
                 _barModelView = new BarViewModel(settingsContract);
                 _bar.DataContext = _barModelView;
+                if (_commandsImplementator != null)
+                {
+                    AssignCommands(_commandsImplementator, _commandsImplementator);
+                }
             }
         }
 
@@ -125,6 +129,8 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.Viewers
             _barKioskBucketMessageQueue.Stop();
             _barKioskBucketMessageQueue.MessageEmitted -= BarKioskBucket_MessageEmitted;
             BucketManager.Instance.KioskBarBucket.Leave(this);
+            // Unbinds the browser and its loading-state handler; the next Play binds it again.
+            CommandsImplementator = null;
         }
 
         public void UnmuteViewer()
@@ -189,13 +195,13 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.Viewers
                 return;
             }
 
-            // Any action other than Add unbinds the current browser, even if a different element
-            // was removed.
+            // Any action other than Add unbinds the current browser, but only when it is the
+            // element that was removed.
             if (args.Action == System.ComponentModel.CollectionChangeAction.Add)
             {
                 CommandsImplementator = implementator;
             }
-            else
+            else if (ReferenceEquals(implementator, _commandsImplementator))
             {
                 CommandsImplementator = null;
             }

@@ -6,6 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using Lorvalor.Platform.Common.Attributes;
 using Lorvalor.Platform.Common.Attributes.Enums;
+using Lorvalor.Platform.Configuration.Types.Log;
 
 namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
 {
@@ -98,8 +99,9 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
                 DateTextBlock.Inlines.Clear();
                 DateTextBlock.Inlines.AddRange(allRuns);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LoggerManager.Instance.Logger?.LogClientMsg(this, LogCriteria.Type.Error, ex);
             }
         }
     }

@@ -57,6 +57,7 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
             _refreshTimer = new GlobalTimer(REFRESH_INTERVAL);
             _refreshTimer.Elapsed += RefreshTimer_Elapsed;
             Unloaded += OnUnloaded;
+            Loaded += OnLoaded;
         }
 
         /// <summary>
@@ -76,12 +77,13 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
 
         /// <summary>
         /// Refreshes first so the text is current when the control becomes visible, then starts a
-        /// new timer.
+        /// new timer in place of the old one.
         /// </summary>
         public void Show()
         {
             UpdateInformation();
             Visibility = Visibility.Visible;
+            _refreshTimer?.Dispose();
             _refreshTimer = new GlobalTimer(REFRESH_INTERVAL);
             _refreshTimer.Elapsed += RefreshTimer_Elapsed;
         }
@@ -89,6 +91,16 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
         private void OnUnloaded(Object sender, RoutedEventArgs routedEventArgs)
         {
             _refreshTimer?.Dispose();
+        }
+
+        /// <summary>
+        /// A visible control loaded again, e.g. after re-parenting, gets back the timer that
+        /// OnUnloaded disposed.
+        /// </summary>
+        private void OnLoaded(Object sender, RoutedEventArgs routedEventArgs)
+        {
+            if (Visibility == Visibility.Visible)
+                Show();
         }
 
         private void RefreshTimer_Elapsed(object sender, ElapsedEventArgs e)

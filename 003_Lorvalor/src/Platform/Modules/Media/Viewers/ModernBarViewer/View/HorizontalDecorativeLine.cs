@@ -22,7 +22,8 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
         {
             var bt = BorderThickness.Right;
             var hd = ActualHeight / 100 * 14;
-            var p1 = new Point(ActualWidth - bt, hd);
+            // The pen is centred on the line, so half its thickness in from the edge.
+            var p1 = new Point(ActualWidth - bt / 2, hd);
             var p2 = new Point(p1.X, ActualHeight - hd);
             dc.DrawLine(new Pen(BorderBrush, bt), p1, p2);
         }

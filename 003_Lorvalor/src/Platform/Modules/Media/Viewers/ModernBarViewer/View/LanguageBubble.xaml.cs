@@ -65,13 +65,13 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
 
         /// <summary>
         /// Shows the culture's two-letter ISO language name in upper case, e.g. "en" becomes "EN";
-        /// setting Culture to null throws here.
+        /// a null Culture, as when no language is selected, shows no sign.
         /// </summary>
         private static void CulturePropertyChangedCallback(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
             var lb = (LanguageBubble) sender;
 
-            var newLanguageSign = ((CultureInfo) args.NewValue).TwoLetterISOLanguageName.ToUpper();
+            var newLanguageSign = ((CultureInfo) args.NewValue)?.TwoLetterISOLanguageName.ToUpper();
             lb.LanguageSign = newLanguageSign;
         }
     }

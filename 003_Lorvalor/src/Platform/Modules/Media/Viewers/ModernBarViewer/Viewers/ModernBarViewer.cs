@@ -129,8 +129,9 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.Viewers
         /// </summary>
         public void Play(PlayLength trackLength)
         {
-            // Each Play creates a fresh set of bus subscriptions. Stop disposes them, so a Play
-            // without a matching Stop leaves the previous set subscribed.
+            // Each Play creates a fresh set of bus subscriptions. Stop disposes them, and so does a
+            // Play without a matching Stop before it makes the new set.
+            _eventBusCommandsImplementator?.Dispose();
             _eventBusCommandsImplementator = new EventBusCommandsImplementator(_kioskTarget);
             // The old implementator is passed as null, so no loading-state handler is removed
             // here; the event bus implementator is attached directly without going through

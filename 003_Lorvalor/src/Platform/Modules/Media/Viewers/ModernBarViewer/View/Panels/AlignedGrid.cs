@@ -68,13 +68,15 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Panels
 					return MeasureItems(availableSize, itemsToShow, 1, count);
 
 				case BarVisage.TwoColumns:
-					return MeasureItems(availableSize, itemsToShow, 2, count);
+					// Rows are rounded up as in ArrangeColumns.
+					return MeasureItems(availableSize, itemsToShow, 2, (count + 1) / 2);
 
 				case BarVisage.OneRow:
 					return MeasureItems(availableSize, itemsToShow, count, 1);
 
 				case BarVisage.TwoRows:
-					return MeasureItems(availableSize, itemsToShow, count, 2);
+					// Columns are rounded up as in ArrangeRows.
+					return MeasureItems(availableSize, itemsToShow, (count + 1) / 2, 2);
 
 				case BarVisage.OneRowFlexi:
 					return MeasureRowFlexi(availableSize, itemsToShow);

@@ -22,7 +22,7 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Panels
 
 		public static readonly DependencyProperty BarHeightProperty =
 			DependencyProperty.Register("BarHeight", typeof(GridLength), typeof(ProportinalGrid),
-				new PropertyMetadata(new GridLength(1, GridUnitType.Star)));
+				new FrameworkPropertyMetadata(new GridLength(1, GridUnitType.Star), FrameworkPropertyMetadataOptions.AffectsMeasure));
 
 		public static readonly DependencyProperty GadgetBarDockProperty =
 			DependencyProperty.Register("GadgetBarDock", typeof(Dock), typeof(ProportinalGrid),
@@ -111,15 +111,15 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Panels
 			Content?.Measure(contentRect.Size);
 			GadgetBar?.Measure(gadgetBarRect.Size);
 
-			// The width is taken from desired heights.
-			var width = Content?.DesiredSize.Height ?? GadgetBar?.DesiredSize.Height ?? 0;
-			var height = Math.Max(Content?.DesiredSize.Height ?? 0, GadgetBar?.DesiredSize.Height ?? 0);
+			// The two parts are stacked: the wider one gives the width, and their heights add up.
+			var width = Math.Max(Content?.DesiredSize.Width ?? 0, GadgetBar?.DesiredSize.Width ?? 0);
+			var height = (Content?.DesiredSize.Height ?? 0) + (GadgetBar?.DesiredSize.Height ?? 0);
 			return new Size(width, height);
 		}
 
 		/// <summary>
-		/// Item1 is the rect arranged as content and Item2 as bar. The Bottom and Top branches put
-		/// the bar rect first, so the bar dock drives which part lands on top.
+		/// Item1 is the rect arranged as content and Item2 as bar; the bar dock says which part lands
+		/// on top.
 		/// </summary>
 		private Tuple<Rect, Rect> CalcContentAndBarHeights(Size containerSize)
 		{
@@ -140,27 +140,31 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Panels
 
 			double barRectHeight;
 
-			// A star value v is read as the content's share against a bar of 1, so a height of 400
-			// with 3* gives a bar of 100. Auto falls back to half.
+			// A star value v is the bar's share against content of 1, as in a grid with rows v* and
+			// 1*, so a height of 400 with 3* gives a bar of 300. An absolute height is kept within
+			// the container. Auto falls back to half.
 			if (BarHeight.IsAbsolute)
-				barRectHeight = BarHeight.Value;
+				barRectHeight = Math.Min(BarHeight.Value, containerSize.Height);
 			else if (BarHeight.IsStar)
-				barRectHeight = containerSize.Height / (1d + BarHeight.Value);
+				barRectHeight = containerSize.Height * BarHeight.Value / (1d + BarHeight.Value);
 			else
 				barRectHeight = containerSize.Height / 2;
 
-			if (GadgetBarDock == Dock.Bottom)
-			{
-				var gadgetBarRect = new Rect(0, 0, containerSize.Width, barRectHeight);
-				var contentRect = new Rect(0, barRectHeight, containerSize.Width, containerSize.Height - barRectHeight);
-				return new Tuple<Rect, Rect>(gadgetBarRect, contentRect);
-			}
+			// An unbounded height, as in a stack panel, stays unbounded for the content too.
+			var contentRectHeight = double.IsInfinity(containerSize.Height) ? containerSize.Height : containerSize.Height - barRectHeight;
 
 			if (GadgetBarDock == Dock.Top)
 			{
-				var gadgetBarRect = new Rect(0, containerSize.Height - barRectHeight, containerSize.Width, barRectHeight);
-				var contentRect = new Rect(0, 0, containerSize.Width, containerSize.Height - barRectHeight);
-				return new Tuple<Rect, Rect>(gadgetBarRect, contentRect);
+				var gadgetBarRect = new Rect(0, 0, containerSize.Width, barRectHeight);
+				var contentRect = new Rect(0, barRectHeight, containerSize.Width, contentRectHeight);
+				return new Tuple<Rect, Rect>(contentRect, gadgetBarRect);
+			}
+
+			if (GadgetBarDock == Dock.Bottom)
+			{
+				var gadgetBarRect = new Rect(0, contentRectHeight, containerSize.Width, barRectHeight);
+				var contentRect = new Rect(0, 0, containerSize.Width, contentRectHeight);
+				return new Tuple<Rect, Rect>(contentRect, gadgetBarRect);
 			}
 
 			throw new ArgumentException("GadgetBarDock");
