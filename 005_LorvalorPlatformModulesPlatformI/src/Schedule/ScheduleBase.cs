@@ -462,17 +462,8 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                 }
                 else
                 {
-                    int year = date.Year;
-                    int month = date.Month;
-                    int day = date.Day;
-                    int hour = ((DateTime)plan.StartDate).Hour;
-                    int minute = ((DateTime)plan.StartDate).Minute;
-                    int seconds = ((DateTime)plan.StartDate).Second;
-
-                    var start = new DateTime(year, month, day, hour, minute, seconds);
-
                     // The next start is the first affected day of the next repeated week.
-                    return NextAllowedStart(plan, start);
+                    return NextAllowedStart(plan, date);
                 }
             }
             else if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Month)
@@ -536,17 +527,8 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                 }
                 else
                 {
-                    int year = date.Year;
-                    int month = date.Month;
-                    int day = date.Day;
-                    int hour = ((DateTime)plan.StartDate).Hour;
-                    int minute = ((DateTime)plan.StartDate).Minute;
-                    int seconds = ((DateTime)plan.StartDate).Second;
-
-                    var start = new DateTime(year, month, day, hour, minute, seconds);
-
                     // The next start is the ordered weekday of the next repeated month.
-                    return NextAllowedStart(plan, start);
+                    return NextAllowedStart(plan, date);
                 }
             }
 
