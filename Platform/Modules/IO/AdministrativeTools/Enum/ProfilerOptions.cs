@@ -1,10 +1,6 @@
 using System;
 namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Enum
 {
-    #region Using Directives
-
-    #endregion
-
     [Flags]
     internal enum ProfilerOptions
     {

@@ -1,9 +1,5 @@
 namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Enums
 {
-    #region Using Directives
-
-    #endregion
-
     public enum PermissionRole
     {
         /// <summary>

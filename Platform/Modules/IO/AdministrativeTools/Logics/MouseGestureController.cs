@@ -4,16 +4,8 @@ using System.Drawing;
 using Lorvalor.Platform.Configuration.Types.Log;
 using Lorvalor.Platform.Modules.IO.AdministrativeTools.Interfaces;
 using Lorvalor.Platform.Modules.Interfaces.Base.Interfaces;
-#region
-
-#endregion
-
 namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Logics
 {
-    #region
-
-    #endregion
-
     /// <summary>
     /// Tracks one gesture at a time, starting on left press and ending on left release, and raises
     /// AdministrativeGesture when it completes.
@@ -26,7 +18,7 @@ namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Logics
         /// Null whenever no left press is in progress, so moves and releases outside a press are
         /// ignored.
         /// </summary>
-        private IMouseGesture _t;
+        private IMouseGesture _gesture;
 
         /// <summary>
         /// Raised when an administrative IO gesture (triangle) is completed.
@@ -61,7 +53,7 @@ namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Logics
         {
             UnregisterMouseHook();
             // Drops any gesture still in progress so a later release cannot complete it.
-            _t = null;
+            _gesture = null;
         }
 
         /// <summary>
@@ -93,7 +85,7 @@ namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Logics
         private void OnMouseDown(Point p)
         {
             // Each press starts a fresh gesture and discards any earlier unfinished one.
-            _t = new TriangleGesture(p);
+            _gesture = new TriangleGesture(p);
         }
 
         /// <summary>
@@ -102,7 +94,7 @@ namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Logics
         /// <param name="p">Point where the mouse pointer is located.</param>
         private void OnMouseMove(Point p)
         {
-            _t?.Update(p);
+            _gesture?.Update(p);
         }
 
         /// <summary>
@@ -112,12 +104,12 @@ namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Logics
         private void OnMouseUp(Point p)
         {
             // Comparing with true treats a missing gesture the same as a failed one.
-            if (_t?.End(p) == true)
+            if (_gesture?.End(p) == true)
             {
                 OnAdministrativeGesture();
             }
             // Cleared even on failure so the next gesture starts only from a new press.
-            _t = null;
+            _gesture = null;
         }
 
         private void UnregisterMouseHook()

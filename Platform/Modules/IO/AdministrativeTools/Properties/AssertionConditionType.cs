@@ -1,9 +1,5 @@
 namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Properties
 {
-    #region Using Directives
-
-    #endregion
-
     public enum AssertionConditionType
     {
         /// <summary>

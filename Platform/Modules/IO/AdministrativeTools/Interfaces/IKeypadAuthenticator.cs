@@ -1,10 +1,6 @@
 using System;
 namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Interfaces
 {
-    #region Using Directives
-
-    #endregion
-
     public interface IKeypadAuthenticator
     {
         /// <summary>

@@ -1,10 +1,6 @@
 using System.Drawing;
 namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Interfaces
 {
-    #region Using Directives
-
-    #endregion
-
     internal interface IMouseGesture
     {
         /// <summary>

@@ -4,10 +4,6 @@ using Lorvalor.Platform.Modules.IO.AdministrativeTools.Interfaces;
 
 namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Logics
 {
-    #region Using Directives
-
-    #endregion
-
     /// <summary>
     /// Recognises a closed triangle: one stroke that turns the same way at three corners and ends
     /// near the point where it started.

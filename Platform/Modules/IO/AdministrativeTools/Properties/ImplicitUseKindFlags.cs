@@ -1,10 +1,6 @@
 using System;
 namespace Lorvalor.Platform.Modules.IO.AdministrativeTools.Properties
 {
-    #region Using Directives
-
-    #endregion
-
     [Flags]
     public enum ImplicitUseKindFlags
     {
