@@ -26,7 +26,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern.Types.Behavior.Actions
             var match = regex.Match(argument);
             if (!match.Success)
             {
-                throw new ArgumentException("ShowTargetAction argume does not match regex");
+                throw new ArgumentException("ShowTargetAction argument does not match regex");
             }
             _targetName = match.Groups[1].Value;
             // The two numbers always match together; size stays null when absent, letting

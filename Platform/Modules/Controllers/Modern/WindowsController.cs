@@ -109,18 +109,18 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
 
             // The handle is read without EnsureHandle; if the window has none, HandleHelper is
             // null here.
-            var wh = new WindowHelper(window);
+            var windowHelper = new WindowHelper(window);
 
             if (location != null)
             {
                 _logger?.Debug(this, $"Moving target '{newTarget}' to [{location.Value.X};{location.Value.Y}]");
-                wh.HandleHelper.Move(new System.Windows.Point(location.Value.X, location.Value.Y));
+                windowHelper.HandleHelper.Move(location.Value);
             }
 
             if (size != null)
             {
                 _logger?.Debug(this, $"Resizing target '{newTarget}' to {size.Value.Width}x{size.Value.Height}");
-                wh.HandleHelper.Resize(new System.Windows.Size(size.Value.Width, size.Value.Height));
+                windowHelper.HandleHelper.Resize(size.Value);
             }
         }
 
@@ -156,15 +156,15 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
                 return false;
             }
 
-            var wh = new WindowHelper(window);
-            if (wh.HandleHelper == null)
+            var windowHelper = new WindowHelper(window);
+            if (windowHelper.HandleHelper == null)
             {
                 return false;
             }
 
             // Visibility is set before the z-order change so the raised window is already showing.
             window.Visibility = Visibility.Visible;
-            ZOrderManager.Instance.BringToFront(wh.HandleHelper.Handle);
+            ZOrderManager.Instance.BringToFront(windowHelper.HandleHelper.Handle);
 
             return true;
         }
@@ -181,14 +181,14 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
                 return false;
             }
 
-            var wh = new WindowHelper(window);
-            if (wh.HandleHelper == null)
+            var windowHelper = new WindowHelper(window);
+            if (windowHelper.HandleHelper == null)
             {
                 return false;
             }
 
             window.Visibility = Visibility.Collapsed;
-            ZOrderManager.Instance.BringToBottom(wh.HandleHelper.Handle);
+            ZOrderManager.Instance.BringToBottom(windowHelper.HandleHelper.Handle);
 
             return true;
         }
@@ -218,10 +218,10 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
                 lock (_targetWindows)
                 {
                     // ToArray takes a snapshot because entries are removed while looping.
-                    foreach (var screenStruct in _topLevelForms.ToArray())
+                    foreach (var screenForm in _topLevelForms.ToArray())
                     {
-                        var screenName = screenStruct.Key;
-                        var topLevel = screenStruct.Value;
+                        var screenName = screenForm.Key;
+                        var topLevel = screenForm.Value;
                         if (!newTargets.All(t => t.Screen.Name != screenName)) continue;
 
                         _logger.Debug(this, $"Closing top level window '{topLevel.Text}'.");
@@ -285,11 +285,11 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
         {
             // EnsureHandle is needed because the window has not been shown yet and has no native
             // handle.
-            var wh = new WindowHelper(window, true);
+            var windowHelper = new WindowHelper(window, true);
 
-            var handle = wh.HandleHelper?.Handle ?? IntPtr.Zero;
+            var handle = windowHelper.HandleHelper?.Handle ?? IntPtr.Zero;
 
-            if (wh.HandleHelper == null || handle == System.IntPtr.Zero)
+            if (windowHelper.HandleHelper == null || handle == System.IntPtr.Zero)
             {
                 // Without a handle the window cannot be parented, so it is left as a plain unshown
                 // window.
@@ -310,7 +310,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
 
             // The child fills the form from its origin, e.g. a 1920x1080 form gives a rect of
             // 0,0,1920,1080.
-            wh.HandleHelper.Move(new System.Windows.Int32Rect(0, 0, topLevelForm.Width, topLevelForm.Height));
+            windowHelper.HandleHelper.Move(new System.Windows.Int32Rect(0, 0, topLevelForm.Width, topLevelForm.Height));
         }
 
         /// <summary>

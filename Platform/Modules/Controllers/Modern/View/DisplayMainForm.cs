@@ -64,7 +64,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern.View
         /// Restores saved placement on load for bordered forms only, and only when settings hold
         /// something.
         /// </summary>
-        private void DisplayMainFormLoad2(object sender, System.EventArgs e)
+        private void RestoreWindowPlacement(object sender, System.EventArgs e)
         {
             if (FormBorderStyle == FormBorderStyle.None)
             {
@@ -101,7 +101,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern.View
             }
 
             // Ensure this handler is only fired once.
-            Load -= DisplayMainFormLoad2;
+            Load -= RestoreWindowPlacement;
         }
 
         /// <summary>

@@ -48,25 +48,25 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
             }
 
             // FULLSCREEN
-            var kiosquedScreen = GetAssociatedScreen(screenInfo);
+            var associatedScreen = GetAssociatedScreen(screenInfo);
 
-            return new Size(kiosquedScreen.Bounds.Width, kiosquedScreen.Bounds.Height);
+            return new Size(associatedScreen.Bounds.Width, associatedScreen.Bounds.Height);
         }
 
         internal static Point GetWindowPosition([NotNull] ScreenInfo screenInfo)
         {
             if (screenInfo == null) throw new ArgumentNullException(nameof(screenInfo));
 
-            var kiosquedScreen = GetAssociatedScreen(screenInfo);
+            var associatedScreen = GetAssociatedScreen(screenInfo);
 
             if (IsFullscreen(screenInfo))
             {
-                return new Point(kiosquedScreen.Bounds.X, kiosquedScreen.Bounds.Y);
+                return new Point(associatedScreen.Bounds.X, associatedScreen.Bounds.Y);
             }
 
             // A windowed position is an offset from the monitor's origin. For example, a monitor
             // at X=1920 with PositionX=100 gives X=2020.
-            return new Point(kiosquedScreen.Bounds.X + (int)GlobalSettings.Instance.PositionX, kiosquedScreen.Bounds.Y + (int)GlobalSettings.Instance.PositionY);
+            return new Point(associatedScreen.Bounds.X + (int)GlobalSettings.Instance.PositionX, associatedScreen.Bounds.Y + (int)GlobalSettings.Instance.PositionY);
 
             
         }
@@ -89,7 +89,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
             // A name that matches the primary device is replaced with DISPLAY1.
             if (osScreenName == Screen.PrimaryScreen.DeviceName)
             {
-                osScreenName = @"\\.\" + "display1".ToUpperInvariant();
+                osScreenName = @"\\.\" + ScreenInfo.DEFAULT_DISPLAY.ToUpperInvariant();
             }
 
             // An unknown name falls back to the primary screen, so this never returns null.

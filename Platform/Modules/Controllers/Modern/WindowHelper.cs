@@ -9,14 +9,14 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
 
         public WindowHelper(Window window, bool useEnsureHandle = false)
         {
-            var wih = new WindowInteropHelper(window);
+            var interopHelper = new WindowInteropHelper(window);
             // An InvalidOperationException is swallowed, so HandleHelper stays null; callers must
             // check it before use.
             try
             {
                 // EnsureHandle creates the native window if it does not exist yet, while Handle
                 // returns IntPtr.Zero for a window that has none.
-                var nativeHandle = useEnsureHandle ? wih.EnsureHandle() : wih.Handle;
+                var nativeHandle = useEnsureHandle ? interopHelper.EnsureHandle() : interopHelper.Handle;
                 HandleHelper = new HandleHelper(nativeHandle);
             }
             catch (System.InvalidOperationException){}

@@ -5,6 +5,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
     using System.Windows.Media;
 
     using Lorvalor.Platform.Common.Attributes;
+    using Lorvalor.Platform.Common.Attributes.Enums;
     using Lorvalor.Platform.Common.Interfaces;
     using Lorvalor.Platform.Common.Utils;
     using Lorvalor.Platform.Configuration.Interfaces;
@@ -119,7 +120,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
             return helper.GenerateCurrent();
         }
 
-        [ThreadSafetyAttribute(Common.Attributes.Enums.SafetyKind.AnyThread)]
+        [ThreadSafety(SafetyKind.AnyThread)]
         private void CreateNewTaskController(IContentStructureSettings<MediumSettings> taskContent, PlayLength playLength)
         {
             // This must run on the main thread. The previous controller is stopped and unloaded

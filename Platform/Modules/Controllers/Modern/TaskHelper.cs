@@ -67,7 +67,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
             return _tasks.ActiveAt(dateTime).HighestPriority();
         }
 
-        #region AuxilaryMethods
+        #region AuxiliaryMethods
 
         /// <summary>
         ///  Kolik mám pustit daný task, když je možné ho přerušit daleko dříve než je definované jeho existenční období?

@@ -196,7 +196,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
             Task initTask = Task.Factory.StartNew(StartInternalAsync);
             // State becomes Running when the task ends, whether or not it faulted. The
             // continuation is not part of the returned task.
-            initTask.ContinueWith(_ => { return State = ModuleState.Running; });
+            initTask.ContinueWith(_ => State = ModuleState.Running);
 
             return initTask;
         }

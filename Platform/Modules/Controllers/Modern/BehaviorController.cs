@@ -57,9 +57,9 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
                 // changing it, does not rebuild the conditions.
                 VerifyAccess();
                 if (Equals(value, _configuration)) return;
-                var oldconf = _configuration;
+                var oldConfiguration = _configuration;
                 _configuration = value;
-                SetBehavior(_configuration?.ToArray(), oldconf?.ToArray());
+                SetBehavior(_configuration?.ToArray(), oldConfiguration?.ToArray());
             }
         }
 
@@ -74,8 +74,8 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
         /// </summary>
         public static void FixBehaviorList(List<BehaviorSettings> settingsBehaviorList, ScreenTargetSet availableTargets)
         {
-            var availmons = availableTargets.ByDisplays().Select(g => g.Key);
-            foreach (var displayName in availmons)
+            var availableDisplays = availableTargets.ByDisplays().Select(g => g.Key);
+            foreach (var displayName in availableDisplays)
             {
                 // The rule's display is lowercased before comparing and the display name is not,
                 // so this match expects display names that are already lowercase.
@@ -87,10 +87,9 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
                     if (target != null)
                     {
                         var targetName = ScreenTarget.GetUserArgumentName(target.SystemTargetName);
-                        var newbh = new BehaviorSettings(
+                        settingsBehaviorList.Add(new BehaviorSettings(
                             new BehaviorCondition(ConditionType.DisplayPlugged, string.Empty),
-                            new BehaviorAction(ActionType.Play, targetName, displayName));
-                        settingsBehaviorList.Add(newbh);
+                            new BehaviorAction(ActionType.Play, targetName, displayName)));
                     }
                 }
             }
@@ -141,15 +140,15 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
                 return;
             }
 
-            BehaviorConditionBase[] oldconds;
+            BehaviorConditionBase[] oldConditions;
             // The conditions are copied and stopped outside the lock, so a condition's Stop never
             // runs while the lock is held.
             lock (_conditions)
             {
-                oldconds = _conditions.ToArray();
+                oldConditions = _conditions.ToArray();
             }
 
-            foreach (BehaviorConditionBase con in oldconds)
+            foreach (BehaviorConditionBase con in oldConditions)
             {
                 con.Stop();
             }

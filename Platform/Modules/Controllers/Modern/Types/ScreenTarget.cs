@@ -77,7 +77,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern.Types
         {
             if (userTargetName == null) throw new ArgumentNullException(nameof(userTargetName));
 
-            if (userTargetName.ToLowerInvariant().StartsWith("display"))
+            if (userTargetName.ToLowerInvariant().StartsWith(ScreenInfo.DISPLAY_IDENT_WORD))
             {
                 return userTargetName.Contains(".")
                     ? userTargetName

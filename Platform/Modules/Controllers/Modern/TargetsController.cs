@@ -73,7 +73,6 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
         /// <summary>
         /// Uvolní prostředky vyplývájící z používání instance.
         /// </summary>
-#pragma warning disable 809
         [ThreadSafety(SafetyKind.WeakStateChange)]
         public void Dispose()
         {
@@ -92,7 +91,6 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
                 _targets = null;
             }
         }
-#pragma warning restore 809
 
         #region Control
 
@@ -113,7 +111,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
                 ShowTarget(e.Options.Target, null, null);
                 // PlaybackFinished may be raised off the UI thread, so hiding the popup is
                 // marshalled back through Dispatcher.Invoke.
-                e.PlaybackFinished += (s, ex) => Dispatcher.Invoke((Action) (() => HideTarget(e.Options.Target)));
+                e.PlaybackFinished += (s, ex) => Dispatcher.Invoke(() => HideTarget(e.Options.Target));
             }
 
             controller.PlayOnDemand(e);
@@ -138,19 +136,19 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
 
         public void MoveTarget(string targetName, Point? location, Size? size)
         {
-            var st = LookupTargetByName(targetName);
-            if (st == null)
+            var target = LookupTargetByName(targetName);
+            if (target == null)
             {
                 _logger?.Warning(this, "Nebylo mozne presunout target '" + targetName + "', protoze takovy target neni znamy.");
                 return;
             }
 
-            _windowsController.MoveTarget( st, location, size );
+            _windowsController.MoveTarget( target, location, size );
 
             // Content is resized only when a new size is given. A move alone leaves the content
             // layout as it is.
             if (size != null)
-                LookupTargetContentController(st)?.ResizeContent(size.Value);
+                LookupTargetContentController(target)?.ResizeContent(size.Value);
         }
 
         // create a target, unless one with the same system name exists.
@@ -319,20 +317,13 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern
 
             if (oldSet != null)
             {
-                // oldSetSet is an alias of oldSet, and newSetSet is an alias of newSet.
-                var oldSetSet = oldSet;
-                var newSetSet = newSet;
-
-                // runningOldTargetNames is computed here.
-                var runningOldTargetNames = oldSet.Where(t => t.IsRunning).Select(t => t.SystemTargetName).ToArray();
-
                 // Odstranit co už je jednou spuštěné, co je kompatibilní a může se nechat běžet a v pohodě doručit do newSetu do set.Replace;
                 foreach (var oldTarget in (ScreenTargetSet)oldSet.Clone())
                 {
                     // Targets are paired by user name. A target whose current task is the same
                     // keeps running: its instance moves into newSet with the new task list, so
                     // playback is not restarted.
-                    var same = newSetSet?.FirstOrDefault(nt => nt.UserTargetName == oldTarget.UserTargetName);
+                    var same = newSet?.FirstOrDefault(nt => nt.UserTargetName == oldTarget.UserTargetName);
 
                     if (same == null || !TargetHelper.CurrentTaskIsSame(same, oldTarget))
                         continue;

@@ -29,7 +29,7 @@ namespace Lorvalor.Platform.Modules.Controllers.Modern.View
             this.Text = "DisplayMainForm";
             this.Load += new System.EventHandler(this.DisplayMainForm_Load);
             this.ResumeLayout(false);
-            this.Load += new System.EventHandler(this.DisplayMainFormLoad2);
+            this.Load += new System.EventHandler(this.RestoreWindowPlacement);
             this.Closing += new System.ComponentModel.CancelEventHandler(this.DisplayMainFormClosing);
         }
     }
