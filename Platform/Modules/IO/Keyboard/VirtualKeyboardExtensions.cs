@@ -10,7 +10,6 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard {
 			// save caret position
 			int backupCaretPosition = textbox.CaretIndex;
 			int backupSelectionLength = textbox.SelectionLength;
-			string text = textbox.Text;
 
 			// replace selected text with @insertVal
 			textbox.SelectedText = textToInsert;

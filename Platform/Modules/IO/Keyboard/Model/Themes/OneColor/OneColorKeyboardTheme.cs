@@ -72,7 +72,7 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard.Model.Themes.OneColor
             Color backgroundNormal = baseColor.Darker(0.1 * contrast);
             // The text colour is chosen from the normal background only, and the same colour is
             // reused for pressed and disabled.
-            Color foreground = backgroundNormal.GetI() < COLOR_INTENSITY_FOREGROUND_THRESHOLD ? Colors.White : Colors.Black;
+            Color foreground = backgroundNormal.GetIntensity() < COLOR_INTENSITY_FOREGROUND_THRESHOLD ? Colors.White : Colors.Black;
 
             BackgroundNormal = new SolidColorBrush(backgroundNormal);
             BackgroundPressed = new SolidColorBrush(baseColor.Darker(0.25 * contrast));
@@ -115,7 +115,7 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard.Model.Themes.OneColor
             // Lightening by 0.2 makes standard keys stand out from the theme background, which is
             // baseColor itself.
             Color backgroundNormal = baseColor.Lighter(0.2 * contrast);
-            Color foreground = backgroundNormal.GetI() < COLOR_INTENSITY_FOREGROUND_THRESHOLD ? Colors.White : Colors.Black;
+            Color foreground = backgroundNormal.GetIntensity() < COLOR_INTENSITY_FOREGROUND_THRESHOLD ? Colors.White : Colors.Black;
 
             BackgroundNormal = new SolidColorBrush(backgroundNormal);
             // Pressed uses the same shade as the theme border, at 0.1 darker.
