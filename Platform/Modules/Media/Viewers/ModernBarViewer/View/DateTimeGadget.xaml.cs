@@ -63,34 +63,34 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
         /// Rebuilds the displayed date text from Format once; the base class calls it every second
         /// through the dispatcher.
         /// </summary>
-        [ThreadSafetyAttribute(SafetyKind.MustBeCalledFromMainThread)]
+        [ThreadSafety(SafetyKind.MustBeCalledFromMainThread)]
         protected sealed override void UpdateInformation()
         {
             try
             {
-                var dt = DateTime.Now;
-                // Characters in this set are date/time format specifiers (the lambdas below call
-                // them separators): runs of them are formatted as numbers in the number colour,
-                // and the literal text between them is shown in the separator colour.
+                var now = DateTime.Now;
+                // Characters in this set are date/time format specifiers: runs of them are
+                // formatted as numbers in the number colour, and the literal text between them is
+                // shown in the separator colour.
                 var formatSymbols = "dfFghHKmMstyz".ToCharArray();
                 var numberFg = Palette?.Number;
-                Func<Char, Boolean> isSeparator = c => formatSymbols.Contains(c);
-                Func<String, Boolean> containsSeparator = s => s.ToCharArray().Any(isSeparator);
+                Func<Char, Boolean> isFormatSymbol = c => formatSymbols.Contains(c);
+                Func<String, Boolean> containsFormatSymbol = s => s.ToCharArray().Any(isFormatSymbol);
                 // With Blink on, this brush turns transparent on even seconds, giving a one-second
                 // on, one-second off cycle.
-                var separatorFg = (Blink && (dt.Second % 2 == 0)) ? Brushes.Transparent : Palette?.Separator;
+                var separatorFg = (Blink && (now.Second % 2 == 0)) ? Brushes.Transparent : Palette?.Separator;
 
                 // Format is cut into alternating runs of specifier and literal characters, e.g.
                 // "HH:mm" becomes "HH", ":", "mm".
                 var allRuns = Format
-                    .Split((prevChar, currChar) => isSeparator(prevChar) == isSeparator(currChar))
-                    .Decide(containsSeparator,
+                    .Split((prevChar, currChar) => isFormatSymbol(prevChar) == isFormatSymbol(currChar))
+                    .Decide(containsFormatSymbol,
                         s =>
                         {
                             // A lone specifier such as "H" would be read by DateTime.ToString as a
                             // standard format, so "%" forces the custom meaning.
                             if (s.Length == 1) s = "%" + s;
-                            return new Run(dt.ToString(s)) { Foreground = numberFg };
+                            return new Run(now.ToString(s)) { Foreground = numberFg };
                         },
                         s => new Run(s) { Foreground = separatorFg });
 

@@ -43,11 +43,11 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer
             if (String.IsNullOrWhiteSpace(medium.MimeType)) throw new ArgumentException("Medium mime type seems to be empty");
             if (!SUPPORTED_MIME_TYPES.ContainsKey(medium.MimeType)) throw new ArgumentException("This medium is not supported by ModernBarViewerFactory");
 
-            var t = SUPPORTED_MIME_TYPES[medium.MimeType];
+            var viewerType = SUPPORTED_MIME_TYPES[medium.MimeType];
             LoggerManager.Instance.Logger = logger;
             // The viewer type needs a public constructor taking the medium; the result is null if
             // the created type does not implement IMediaViewer.
-            return Activator.CreateInstance(t, medium) as IMediaViewer;
+            return Activator.CreateInstance(viewerType, medium) as IMediaViewer;
         }
 
         public Boolean IsSupported(String mimeType)

@@ -96,17 +96,17 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Panels
 			var elementHeight = availableSize.Height / rows;
 			var elementSize = new Size(elementWidth, elementHeight);
 
-			var desWidth = 0.0;
-			var desHeight = 0.0;
+			var desiredWidth = 0.0;
+			var desiredHeight = 0.0;
 
 			foreach (var element in itemsToShow)
 			{
 				element.Measure(elementSize);
-				desHeight = Math.Max(desHeight, element.DesiredSize.Height);
-				desWidth = Math.Max(desWidth, element.DesiredSize.Width);
+				desiredHeight = Math.Max(desiredHeight, element.DesiredSize.Height);
+				desiredWidth = Math.Max(desiredWidth, element.DesiredSize.Width);
 			}
 
-			return new Size(desWidth * cols, desHeight * rows);
+			return new Size(desiredWidth * cols, desiredHeight * rows);
 		}
 
 		/// <summary>
@@ -117,23 +117,23 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Panels
 		{
 			// When the coefficients add up to zero, as with no visible children, the division
 			// gives infinity or NaN instead of throwing.
-			var sumReduced = itemsToShow.Select(c => GetScaleCoe(c)).Sum();
-			var elementWidth = availableSize.Width / sumReduced; 
-			var elementHeight = availableSize.Height / 1d;
-			var desWidth = 0.0;
-			var desHeight = 0.0;
+			var scaleSum = itemsToShow.Select(c => GetScaleCoe(c)).Sum();
+			var elementWidth = availableSize.Width / scaleSum; 
+			var elementHeight = availableSize.Height;
+			var desiredWidth = 0.0;
+			var desiredHeight = 0.0;
 
 			foreach (var element in itemsToShow)
 			{
-				var reduceCoe = GetScaleCoe(element);
-				element.Measure(new Size(elementWidth * reduceCoe, elementHeight));
-				desWidth += element.DesiredSize.Width;
-				desHeight = Math.Max(desHeight, element.DesiredSize.Height);
+				var scale = GetScaleCoe(element);
+				element.Measure(new Size(elementWidth * scale, elementHeight));
+				desiredWidth += element.DesiredSize.Width;
+				desiredHeight = Math.Max(desiredHeight, element.DesiredSize.Height);
 			}
 
 			// Desired width is the sum of the children, not the available width, so narrow
 			// children shrink the row.
-			return new Size(desWidth, desHeight * 1d);
+			return new Size(desiredWidth, desiredHeight);
 		}
 
 		protected override Size ArrangeOverride(Size finalSize)
@@ -143,19 +143,19 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Panels
 			switch (Visage)
 			{
 				case BarVisage.OneColumn:
-					return ArrangeColumns(finalSize, itemsToShow.ToArray(), 1);
+					return ArrangeColumns(finalSize, itemsToShow, 1);
 
 				case BarVisage.TwoColumns:
-					return ArrangeColumns(finalSize, itemsToShow.ToArray(), 2);
+					return ArrangeColumns(finalSize, itemsToShow, 2);
 
 				case BarVisage.OneRow:
-					return ArrangeRows(finalSize, itemsToShow.ToArray(), 1);
+					return ArrangeRows(finalSize, itemsToShow, 1);
 
 				case BarVisage.TwoRows:
-					return ArrangeRows(finalSize, itemsToShow.ToArray(), 2);
+					return ArrangeRows(finalSize, itemsToShow, 2);
 
 				case BarVisage.OneRowFlexi:
-					return ArrangeRowFlexi(finalSize, itemsToShow.ToArray());
+					return ArrangeRowFlexi(finalSize, itemsToShow);
 
 				default:
 					throw new ArgumentException("Bad " + typeof(Orientation) + " value.");
@@ -232,19 +232,19 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Panels
 		/// </summary>
 		private Size ArrangeRowFlexi(Size finalSize, UIElement[] itemsToShow)
 		{
-			var sumReduced = itemsToShow.Select(c => GetScaleCoe(c)).Sum();
-			var elementWidth = finalSize.Width / sumReduced;
-			var elementHeight = finalSize.Height / 1d;
+			var scaleSum = itemsToShow.Select(c => GetScaleCoe(c)).Sum();
+			var elementWidth = finalSize.Width / scaleSum;
+			var elementHeight = finalSize.Height;
 
-			var staticX = 0.0;
-			var staticY = 0.0;
+			var x = 0.0;
+			var y = 0.0;
 
 			foreach (var element in itemsToShow)
 			{
-				var reduceCoe = GetScaleCoe(element);
-				element.Arrange(new Rect( new Point(staticX, staticY),new Size(elementWidth * reduceCoe, elementHeight) ));
+				var scale = GetScaleCoe(element);
+				element.Arrange(new Rect( new Point(x, y),new Size(elementWidth * scale, elementHeight) ));
 				// X keeps moving right; every child sits on the single row at Y 0.
-				staticX += elementWidth * reduceCoe;
+				x += elementWidth * scale;
 			}
 			return finalSize;
 		}

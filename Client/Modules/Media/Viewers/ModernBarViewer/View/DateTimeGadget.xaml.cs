@@ -92,7 +92,7 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View
         protected sealed override void UpdateInformation()
         {
             // Read once, so every run in one redraw shows the same instant.
-            var dt = DateTime.Now;
+            var now = DateTime.Now;
             var formatSymbols = new[]
                                 {
                                  'd', 'f', 'F', 'g', 'h', 'H', 'K', 'm', 'M', 's', 't', 'y', 'z'
@@ -101,19 +101,19 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View
             var numberFg = Palette?.Number;
             // With Blink on, separators go transparent on even seconds. At the one-second refresh
             // they toggle every tick.
-            var separatorFg = Blink && dt.Second % 2 == 0 ? Brushes.Transparent : Palette?.Separator;
+            var separatorFg = Blink && now.Second % 2 == 0 ? Brushes.Transparent : Palette?.Separator;
 
-            Func<char, bool> isSeparator = c => formatSymbols.Contains(c);
-            Func<string, bool> containsSeparator = s => s.Any(isSeparator);
+            Func<char, bool> isFormatSymbol = c => formatSymbols.Contains(c);
+            Func<string, bool> containsFormatSymbol = s => s.Any(isFormatSymbol);
 
             Func<string, Run> runFromString = s =>
             {
-                if (containsSeparator(s))
+                if (containsFormatSymbol(s))
                 {
                     // A lone specifier such as "H" would be read by DateTime.ToString as a
                     // standard format, so "%" forces the custom meaning.
                     if (s.Length == 1) s = "%" + s;
-                    var number = new Run(dt.ToString(s))
+                    var number = new Run(now.ToString(s))
                     {
                         Foreground = numberFg
                     };
@@ -132,7 +132,7 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View
             // Splits Format into runs that are all listed format characters or none of them. For
             // example, "HH:mm" gives "HH", ":", "mm". An empty Format gives no runs, so the text
             // is cleared.
-            var runs = Format.Split((prevChar, currChar) => isSeparator(prevChar) == isSeparator(currChar)) //split into equal parts
+            var runs = Format.Split((prevChar, currChar) => isFormatSymbol(prevChar) == isFormatSymbol(currChar)) //split into equal parts
                               .Select(runFromString);
 
             // Cleared before adding so each tick replaces the previous text rather than appending

@@ -20,12 +20,12 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
         /// </summary>
         protected override void OnRender(DrawingContext dc)
         {
-            var bt = BorderThickness.Right;
-            var hd = ActualHeight / 100 * 14;
+            var penThickness = BorderThickness.Right;
+            var bottomMargin = ActualHeight / 100 * 14;
             // The pen is centred on the line, so half its thickness in from the edge.
-            var p1 = new Point(ActualWidth - bt / 2, hd);
-            var p2 = new Point(p1.X, ActualHeight - hd);
-            dc.DrawLine(new Pen(BorderBrush, bt), p1, p2);
+            var topPoint = new Point(ActualWidth - penThickness / 2, bottomMargin);
+            var bottomPoint = new Point(topPoint.X, ActualHeight - bottomMargin);
+            dc.DrawLine(new Pen(BorderBrush, penThickness), topPoint, bottomPoint);
         }
     }
 }

@@ -69,10 +69,10 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
         /// </summary>
         private static void CulturePropertyChangedCallback(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            var lb = (LanguageBubble) sender;
+            var bubble = (LanguageBubble) sender;
 
             var newLanguageSign = ((CultureInfo) args.NewValue)?.TwoLetterISOLanguageName.ToUpper();
-            lb.LanguageSign = newLanguageSign;
+            bubble.LanguageSign = newLanguageSign;
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.Viewers
 
         private BucketChangesMessageQueueBase _barKioskBucketMessageQueue;
 
-        private BarViewModel _barModelView;
+        private BarViewModel _barViewModel;
 
         private IKioskBrowserCommands _commandsImplementator;
 
@@ -60,8 +60,8 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.Viewers
                 // Each new medium builds a fresh view model; the browser already bound, if any, is
                 // bound to it again.
                 BarSettingsContract settingsContract = GetSettingsContract(_medium.Parameters);
-                _barModelView = new BarViewModel(settingsContract);
-                _bar.DataContext = _barModelView;
+                _barViewModel = new BarViewModel(settingsContract);
+                _bar.DataContext = _barViewModel;
                 if (_commandsImplementator != null)
                 {
                     AssignCommands(_commandsImplementator, _commandsImplementator);
@@ -159,22 +159,22 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.Viewers
         private void AssignCommands([CanBeNull] IKioskBrowserCommands oldImplementator,
             [CanBeNull] IKioskBrowserCommands newImplementator)
         {
-            _barModelView.Buttons.Home.Command = newImplementator?.GoHomeCommand;
-            _barModelView.Buttons.Back.Command = newImplementator?.GoBackCommand;
-            _barModelView.Buttons.Up.Command = newImplementator?.KeyUpCommand;
-            _barModelView.Buttons.Down.Command = newImplementator?.KeyDownCommand;
-            _barModelView.Buttons.Forward.Command = newImplementator?.GoForwardCommand;
-            _barModelView.Buttons.Reload.Command = newImplementator?.RefreshCommand;
-            _barModelView.Buttons.Keyboard.Command = newImplementator?.KeyboardCommand;
-            _barModelView.Buttons.ZoomIn.Command = newImplementator?.ZoomInCommand;
-            _barModelView.Buttons.ZoomOut.Command = newImplementator?.ZoomOutCommand;
-            _barModelView.Buttons.Screensaver.Command = newImplementator?.ScreensaverCommand;
+            _barViewModel.Buttons.Home.Command = newImplementator?.GoHomeCommand;
+            _barViewModel.Buttons.Back.Command = newImplementator?.GoBackCommand;
+            _barViewModel.Buttons.Up.Command = newImplementator?.KeyUpCommand;
+            _barViewModel.Buttons.Down.Command = newImplementator?.KeyDownCommand;
+            _barViewModel.Buttons.Forward.Command = newImplementator?.GoForwardCommand;
+            _barViewModel.Buttons.Reload.Command = newImplementator?.RefreshCommand;
+            _barViewModel.Buttons.Keyboard.Command = newImplementator?.KeyboardCommand;
+            _barViewModel.Buttons.ZoomIn.Command = newImplementator?.ZoomInCommand;
+            _barViewModel.Buttons.ZoomOut.Command = newImplementator?.ZoomOutCommand;
+            _barViewModel.Buttons.Screensaver.Command = newImplementator?.ScreensaverCommand;
             // Made again on every assignment from HandicapTarget, and set even when no browser is
             // present.
-            _barModelView.Buttons.Handicap.Command = new TargetSwitchCommand(_barModelView.HandicapTarget);
+            _barViewModel.Buttons.Handicap.Command = new TargetSwitchCommand(_barViewModel.HandicapTarget);
 
-            _barModelView.Gadgets.ActiveLogo.Logo.Command = newImplementator?.LorvalorLogoClickCommand;
-            _barModelView.Gadgets.LanguageSelector.Changed = newImplementator?.SelectLanguageCommand;
+            _barViewModel.Gadgets.ActiveLogo.Logo.Command = newImplementator?.LorvalorLogoClickCommand;
+            _barViewModel.Gadgets.LanguageSelector.Changed = newImplementator?.SelectLanguageCommand;
 
             if (oldImplementator != null)
             {
@@ -210,9 +210,9 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.Viewers
         [ThreadSafety(SafetyKind.WeakThreadSafe)]
         private void ICommandsImplementator_LoadingStateChanged(object sender, LoadingStateChangedEventArgs e)
         {
-            _barModelView.Gadgets.ActiveLogo.Progress.IsIndeterminate = e.IsIndeterminate;
-            _barModelView.Gadgets.ActiveLogo.Progress.Value = e.Progress;
-            _barModelView.Gadgets.ActiveLogo.Progress.Shown = e.IsInProgress;
+            _barViewModel.Gadgets.ActiveLogo.Progress.IsIndeterminate = e.IsIndeterminate;
+            _barViewModel.Gadgets.ActiveLogo.Progress.Value = e.Progress;
+            _barViewModel.Gadgets.ActiveLogo.Progress.Shown = e.IsInProgress;
         }
     }
 }

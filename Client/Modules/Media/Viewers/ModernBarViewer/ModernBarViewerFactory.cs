@@ -57,13 +57,13 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer
                 throw new ArgumentException("This medium is not supported by ModernBarViewerFactory");
             }
 
-            var mediumType = SUPPORTED_MIME_TYPES[medium.MimeType];
+            var viewerType = SUPPORTED_MIME_TYPES[medium.MimeType];
             // Set before the viewer is constructed so its constructor already sees this logger.
             // Every viewer shares it, and the last caller wins.
             LoggerManager.Instance.Logger = logger;
             // Needs a public constructor on the mapped type that accepts this medium. If the type
             // is not an IMediaViewer, this returns null instead of throwing.
-            var result = Activator.CreateInstance(mediumType, medium) as IMediaViewer;
+            var result = Activator.CreateInstance(viewerType, medium) as IMediaViewer;
 
             return result;
         }

@@ -31,7 +31,7 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.Viewers
         #region Attributes
 
         private readonly FrameworkElement _bar;
-        private BarViewModel _barModelView;
+        private BarViewModel _barViewModel;
         private IKioskBrowserCommands _commandsImplementator;
         private EventBusCommandsImplementator _eventBusCommandsImplementator;
         private IMedium _medium;
@@ -72,10 +72,10 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.Viewers
                 _medium = value;
                 // The kiosk target is captured now but used only when Play creates the event bus
                 // commands.
-                var c = GetSettingsContract(_medium.Parameters);
-                _kioskTarget = c.KioskTarget;
-                _barModelView = new BarViewModel(c);
-                _bar.DataContext = _barModelView;
+                var settingsContract = GetSettingsContract(_medium.Parameters);
+                _kioskTarget = settingsContract.KioskTarget;
+                _barViewModel = new BarViewModel(settingsContract);
+                _bar.DataContext = _barViewModel;
             }
         }
 
@@ -190,21 +190,21 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.Viewers
 
         private void AssignCommands([CanBeNull] IKioskBrowserCommands oldImplementator, [CanBeNull] IKioskBrowserCommands newImplementator)
         {
-            _barModelView.Buttons.Home.Command = newImplementator?.GoHomeCommand;
-            _barModelView.Buttons.Back.Command = newImplementator?.GoBackCommand;
-            _barModelView.Buttons.Up.Command = newImplementator?.KeyUpCommand;
-            _barModelView.Buttons.Down.Command = newImplementator?.KeyDownCommand;
-            _barModelView.Buttons.Forward.Command = newImplementator?.GoForwardCommand;
-            _barModelView.Buttons.Reload.Command = newImplementator?.RefreshCommand;
-            _barModelView.Buttons.Keyboard.Command = newImplementator?.KeyboardCommand;
-            _barModelView.Buttons.ZoomIn.Command = newImplementator?.ZoomInCommand;
-            _barModelView.Buttons.ZoomOut.Command = newImplementator?.ZoomOutCommand;
-            _barModelView.Buttons.Screensaver.Command = newImplementator?.ScreensaverCommand;
+            _barViewModel.Buttons.Home.Command = newImplementator?.GoHomeCommand;
+            _barViewModel.Buttons.Back.Command = newImplementator?.GoBackCommand;
+            _barViewModel.Buttons.Up.Command = newImplementator?.KeyUpCommand;
+            _barViewModel.Buttons.Down.Command = newImplementator?.KeyDownCommand;
+            _barViewModel.Buttons.Forward.Command = newImplementator?.GoForwardCommand;
+            _barViewModel.Buttons.Reload.Command = newImplementator?.RefreshCommand;
+            _barViewModel.Buttons.Keyboard.Command = newImplementator?.KeyboardCommand;
+            _barViewModel.Buttons.ZoomIn.Command = newImplementator?.ZoomInCommand;
+            _barViewModel.Buttons.ZoomOut.Command = newImplementator?.ZoomOutCommand;
+            _barViewModel.Buttons.Screensaver.Command = newImplementator?.ScreensaverCommand;
             // The handicap button never goes through the implementator; it always switches the
             // configured handicap target, even when newImplementator is null.
-            _barModelView.Buttons.Handicap.Command = new TargetSwitchCommand(_barModelView.HandicapTarget);
-            _barModelView.Gadgets.ActiveLogo.Logo.Command = newImplementator?.LorvalorLogoClickCommand;
-            _barModelView.Gadgets.LanguageSelector.Changed = newImplementator?.SelectLanguageCommand;
+            _barViewModel.Buttons.Handicap.Command = new TargetSwitchCommand(_barViewModel.HandicapTarget);
+            _barViewModel.Gadgets.ActiveLogo.Logo.Command = newImplementator?.LorvalorLogoClickCommand;
+            _barViewModel.Gadgets.LanguageSelector.Changed = newImplementator?.SelectLanguageCommand;
 
             // Unsubscribing the old handler before subscribing the new one keeps the logo
             // indicator driven by exactly one source.
@@ -221,9 +221,9 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.Viewers
         [ThreadSafety(SafetyKind.ThreadSafe)]
         private void ICommandsImplementator_LoadingStateChanged(object sender, Common.Shared.EventArgs.LoadingStateChangedEventArgs e)
         {
-            _barModelView.Gadgets.ActiveLogo.Progress.IsIndeterminate = e.IsIndeterminate;
-            _barModelView.Gadgets.ActiveLogo.Progress.Value = e.Progress;
-            _barModelView.Gadgets.ActiveLogo.Progress.Shown = e.IsInProgress;
+            _barViewModel.Gadgets.ActiveLogo.Progress.IsIndeterminate = e.IsIndeterminate;
+            _barViewModel.Gadgets.ActiveLogo.Progress.Value = e.Progress;
+            _barViewModel.Gadgets.ActiveLogo.Progress.Shown = e.IsInProgress;
         }
     }
 }
@@ -423,7 +423,7 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.Model
         public EventBusCommandsImplementator(string kioskId)
         {
             _kioskId = kioskId;
-            setGlobalEventsCommands();
+            SetGlobalEventsCommands();
 
             _loadingStateChangedDisp = Events.EventBus.Instance.SubscribeToEvent<Events.Events.KioskLoadingStateChanged>(
                 Events.SubscribingModules.All,
@@ -500,7 +500,7 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.Model
         protected virtual void OnLoadingStateChanged(Common.Shared.EventArgs.LoadingStateChangedEventArgs e)
             => LoadingStateChanged?.Invoke(this, e);
 
-        private void setGlobalEventsCommands()
+        private void SetGlobalEventsCommands()
         {
             _goBackCommand = new GlobalEventCommand(Events.Enums.KioskButtonType.Back, _kioskId);
             _goForwardCommand = new GlobalEventCommand(Events.Enums.KioskButtonType.Forward, _kioskId);

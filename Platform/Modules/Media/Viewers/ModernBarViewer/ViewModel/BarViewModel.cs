@@ -376,11 +376,11 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.ViewModel
             Gadgets.LanguageSelector.Languages.Clear();
             if (model.LanguageSelectorLanguages != null)
             {
-                foreach (string strLang in model.LanguageSelectorLanguages)
+                foreach (string language in model.LanguageSelectorLanguages)
                 {
                     // A null entry in the list throws NullReferenceException on Trim before it is
                     // parsed.
-                    CultureInfo cultureInfo = TryCreateCultureInfo(strLang.Trim());
+                    CultureInfo cultureInfo = TryCreateCultureInfo(language.Trim());
                     if (cultureInfo != null)
                     {
                         Gadgets.LanguageSelector.Languages.Add(cultureInfo);
