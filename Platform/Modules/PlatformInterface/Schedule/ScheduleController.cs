@@ -281,9 +281,9 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             if (_currentContent?.Content != null)
             {
                 _currentContent.Content.Stop();
-                var cc = _currentContent; // Aby si to nerebindoval na null
+                var currentContent = _currentContent; // Aby si to nerebindoval na null
                 // Unloaded only when the presenter next reports a finished fade, not here.
-                _whenTransitionEnded.Do(() => UnloadContent(cc));
+                _whenTransitionEnded.Do(() => UnloadContent(currentContent));
             }
         }
 

@@ -278,13 +278,13 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Templates
                 return;
             }
 
-            var cc = _template; // lokalni promenna, protoze by se mohla pri destroy() videoplayeru meit
+            var template = _template; // lokalni promenna, protoze by se mohla pri destroy() videoplayeru meit
 
             // vyprdni obsah kvuli unloadu
             _contents.Clear();
 
 
-            foreach (var region in cc.Regions)
+            foreach (var region in template.Regions)
             {
                 try
                 {

@@ -1,9 +1,4 @@
 namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule {
-    #region using
-
-
-    #endregion
-
     /// <summary>
     /// Wraps a single logical schedule item inside a composite.
     /// </summary>

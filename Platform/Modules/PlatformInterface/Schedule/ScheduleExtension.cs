@@ -16,8 +16,8 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             )
             where T : IScheduleItem
         {
-            var l = schedule.Any(li => li.ScheduleConstraint == null);
-            if (!l)
+            var anyUnconstrained = schedule.Any(li => li.ScheduleConstraint == null);
+            if (!anyUnconstrained)
             {
                 return schedule.Where(li => li.ScheduleConstraint != null)
                     .Select(li => li.ScheduleConstraint.NextScheduleValidHint)

@@ -38,20 +38,20 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Content {
                 var player = _createContentPlayer.Invoke(new ContentInputs<T>(null, containerSize));
                 return new PreparedContent<T>(null, player);
             }
-            IContent sttcCnt = null;
+            IContent staticContent = null;
             if(sett.StaticContent != null) {
                 // Static content is converted recursively and never as main content, so it cannot
                 // itself be wrapped into a playlist.
-                sttcCnt = Convert(sett.StaticContent.Content, containerSize, false)?.Content;
+                staticContent = Convert(sett.StaticContent.Content, containerSize, false)?.Content;
             }
-            if(sett is SimpleContentSettings<T> ss) {
-                return CreateSimplePlayer(containerSize, ss, sttcCnt, isTaskMainContent);
+            if(sett is SimpleContentSettings<T> simpleContentSettings) {
+                return CreateSimplePlayer(containerSize, simpleContentSettings, staticContent, isTaskMainContent);
             }
-            if(sett is TemplateSettings<T> settings) {
-                return CreateTemplate(containerSize, settings, sttcCnt);
+            if(sett is TemplateSettings<T> templateSettings) {
+                return CreateTemplate(containerSize, templateSettings, staticContent);
             }
             if(sett is ScheduleSettings<T> scheduleSettings) {
-                return CreateSchedule(scheduleSettings, containerSize, sttcCnt);
+                return CreateSchedule(scheduleSettings, containerSize, staticContent);
             }
             // An unknown settings type is logged and yields null, so callers must handle a null
             // result.
@@ -59,26 +59,26 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Content {
             return null;
         }
 
-        private PreparedContent<T> CreateSimplePlayer(Size containerSize, SimpleContentSettings<T> simpleContentSettings, IContent sttcCnt, bool isTaskMainContent) {
+        private PreparedContent<T> CreateSimplePlayer(Size containerSize, SimpleContentSettings<T> simpleContentSettings, IContent staticContent, bool isTaskMainContent) {
             var container = new SimpleContent<T>(simpleContentSettings);
             // Main task content is checked before the local-media MIME type, so main content is
             // always wrapped into a one-item playlist.
             if (isTaskMainContent) {
-                return ConvertSingleMediumToMainPlaylist(containerSize, simpleContentSettings, sttcCnt, container);
+                return ConvertSingleMediumToMainPlaylist(containerSize, simpleContentSettings, staticContent, container);
             }
             // This MIME type marks a folder of local media, which is played as a generated
             // playlist.
-            if (container.Item is MediumSettings s && s.MimeType == "application/x-lorvalor-local-1") {
-                return CreateLocalMediaPlaylist(containerSize, sttcCnt, container);
+            if (container.Item is MediumSettings medium && medium.MimeType == "application/x-lorvalor-local-1") {
+                return CreateLocalMediaPlaylist(containerSize, staticContent, container);
             }
             var controller = _createContentPlayer.Invoke(new ContentInputs<T>(container, containerSize));
-            return new PreparedContent<T>(container, controller, sttcCnt);
+            return new PreparedContent<T>(container, controller, staticContent);
         }
 
         private PreparedContent<T> ConvertSingleMediumToMainPlaylist(
             Size containerSize,
             SimpleContentSettings<T> simpleContentSettings,
-            IContent sttcCnt,
+            IContent staticContent,
             SimpleContent<T> simple) {
             // This changes the caller's settings object so that the item ends when its content
             // ends; other holders of the same settings see the change.
@@ -89,48 +89,48 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Content {
                 simpleContentSettings
             };
             var settings = new SequencePlaylistSettings<T>(id, name, null, list, null, null, null);
-            return CreateSchedule(settings, containerSize, sttcCnt);
+            return CreateSchedule(settings, containerSize, staticContent);
         }
 
-        private PreparedContent<T> CreateTemplate(Size containerSize, TemplateSettings<T> templateSettings, IContent sttcCnt) {
-            Template<T> tpl = null;
+        private PreparedContent<T> CreateTemplate(Size containerSize, TemplateSettings<T> templateSettings, IContent staticContent) {
+            Template<T> template = null;
             TemplateController<T> controller = null;
             // Templates create WPF objects, so they are built on the UI dispatcher.
             Application.Current.Dispatcher.CheckedInvoke(() => {
-                tpl = new Template<T>(templateSettings, containerSize, _logger);
-                controller = new TemplateController<T>(tpl, _createContentPlayer, _logger);
+                template = new Template<T>(templateSettings, containerSize, _logger);
+                controller = new TemplateController<T>(template, _createContentPlayer, _logger);
             });
-            return new PreparedContent<T>(tpl, controller, sttcCnt);
+            return new PreparedContent<T>(template, controller, staticContent);
         }
 
-        private PreparedContent<T> CreateSchedule(ScheduleSettings<T> scheduleSettings, Size containerSize, IContent sttcCnt) {
+        private PreparedContent<T> CreateSchedule(ScheduleSettings<T> scheduleSettings, Size containerSize, IContent staticContent) {
             PreparedContent<T> res = null;
             Application.Current.Dispatcher.CheckedInvoke(() => {
                 var schedule = ScheduleCreator.CreatePlaylist(scheduleSettings);
                 // If no playlist can be created from the settings, the result is null.
                 if (schedule != null) {
-                    res = CreateScheduleController(schedule, containerSize, sttcCnt);
+                    res = CreateScheduleController(schedule, containerSize, staticContent);
                 }
             });
             return res;
         }
 
-        private PreparedContent<T> CreateLocalMediaPlaylist(Size containerSize, IContent sttcCnt, SimpleContent<T> simple) {
+        private PreparedContent<T> CreateLocalMediaPlaylist(Size containerSize, IContent staticContent, SimpleContent<T> simple) {
           PreparedContent<T> res = null;
           Application.Current.Dispatcher.CheckedInvoke(() => {
             // The content is cast to SimpleContent<MediumSettings>; if T is not MediumSettings,
             // the cast gives null, and the result is null unless the playlist also implements
             // ISchedule<T>.
             if(ScheduleCreator.CreateLocalMediaPlaylist(simple as SimpleContent<MediumSettings>, _logger) is ISchedule<T> playlist) {
-              res = CreateScheduleController(playlist, containerSize, sttcCnt);
+              res = CreateScheduleController(playlist, containerSize, staticContent);
             }
           });
           return res;
         }
 
-        private PreparedContent<T> CreateScheduleController(ISchedule<T> schedule, Size containerSize, IContent sttcCnt) {
+        private PreparedContent<T> CreateScheduleController(ISchedule<T> schedule, Size containerSize, IContent staticContent) {
             var controller = new DurableScheduleController<T>(schedule, _createContentPlayer, _logger, containerSize);
-            return new PreparedContent<T>(schedule, controller, sttcCnt);
+            return new PreparedContent<T>(schedule, controller, staticContent);
         }
     }
 }

@@ -175,10 +175,10 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Templates
             VISIBILITIES = new Dictionary<string, bool>();
             // Subscribing in the static constructor means events only start to be tracked once
             // this class is first used.
-            EventBus.Instance.SubscribeToEvent<TemplateRegionVisibilityEvent>(SubscribingModules.All, ChangeVisibilitity);
+            EventBus.Instance.SubscribeToEvent<TemplateRegionVisibilityEvent>(SubscribingModules.All, ChangeVisibility);
         }
 
-        private static void ChangeVisibilitity(TemplateRegionVisibilityEvent templateRegionVisibilityEvent)
+        private static void ChangeVisibility(TemplateRegionVisibilityEvent templateRegionVisibilityEvent)
         {
             var regionName = templateRegionVisibilityEvent.BlockName;
             var isVisible = templateRegionVisibilityEvent.IsVisible;

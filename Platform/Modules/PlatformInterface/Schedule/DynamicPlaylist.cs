@@ -57,7 +57,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
             // Repeat is read as seconds; a zero period drops the item from the scheduler's items,
             // so it is never picked.
-            var str = PlaylistContent
+            var scheduleItems = PlaylistContent
                 .Select(li => new PlaylistItem
                 {
                     Id = li.Content.Id,
@@ -72,7 +72,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
             oldScheduler = new DynamicScheduler<PlaylistItem>
             {
-                Schedule = str
+                Schedule = scheduleItems
             };
 
             // Schedules twice at construction so that after ItemPlayFinished both CurrentContent

@@ -1,9 +1,4 @@
 namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule {
-    #region using
-
-
-    #endregion
-
     /// <summary>
     /// Represents a transition constraint applicable to an zero-or-more item composite that 
     /// allows the reorder the pieces as per user preference.

@@ -153,21 +153,22 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                 return false;
             }
 
-            // Day plans: whole days from StartDate to the checked date, so divdm counts the repeats
-            // so far for the cap below, and the remainder test matches every IntervalCount-th day.
+            // Day plans: whole days from StartDate to the checked date, so repeats counts the
+            // occurrences so far for the cap below, and the remainder test matches every
+            // IntervalCount-th day.
             if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Day)
             {
-                int div = (int)((date - (DateTime)plan.StartDate).TotalDays);
-                int divdm = (int)(div / plan.IntervalDefinition.IntervalCount);
+                int days = (int)((date - (DateTime)plan.StartDate).TotalDays);
+                int repeats = (int)(days / plan.IntervalDefinition.IntervalCount);
 
-                if (div % plan.IntervalDefinition.IntervalCount == 0)
+                if (days % plan.IntervalDefinition.IntervalCount == 0)
                 {
                     // ExtraInfo, when it is neither null, "NO" nor empty, caps the number of repeats.
                     // A non-numeric one makes int.Parse throw.
                     if (plan.IntervalDefinition.ExtraInfo != null &&
                         !plan.IntervalDefinition.ExtraInfo.ToUpper().Equals("NO") &&
                         !plan.IntervalDefinition.ExtraInfo.Equals(string.Empty) &&
-                        divdm >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                        repeats >= int.Parse(plan.IntervalDefinition.ExtraInfo))
                     {
                         return false;
                     }
@@ -194,15 +195,15 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             {
                 // Whole weeks, counted like the day case. For example, a date 15 days after
                 // StartDate gives 15/7 = 2 weeks, which is a match when IntervalCount is 2.
-                int weeksXXX = (int)((date - (DateTime)plan.StartDate).TotalDays / 7d);
-                int divdm = (int)(weeksXXX / plan.IntervalDefinition.IntervalCount);
+                int weeks = (int)((date - (DateTime)plan.StartDate).TotalDays / 7d);
+                int repeats = (int)(weeks / plan.IntervalDefinition.IntervalCount);
 
-                if (weeksXXX % plan.IntervalDefinition.IntervalCount == 0)
+                if (weeks % plan.IntervalDefinition.IntervalCount == 0)
                 {
                     if (plan.IntervalDefinition.ExtraInfo != null &&
                         plan.IntervalDefinition.ExtraInfo != string.Empty &&
                         plan.IntervalDefinition.ExtraInfo.ToUpper() != "NO" &&
-                        divdm >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                        repeats >= int.Parse(plan.IntervalDefinition.ExtraInfo))
                     {
                         return false;
                     }
@@ -237,15 +238,15 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             {
                 // Months between StartDate and date, as computed by DaysTool. The repeat and cap
                 // rules are the same as for days and weeks.
-                int monthsXXX = DaysTool.GetMonthsDifference((DateTime)plan.StartDate, date);
-                int divdm = (int)(monthsXXX / plan.IntervalDefinition.IntervalCount);
+                int months = DaysTool.GetMonthsDifference((DateTime)plan.StartDate, date);
+                int repeats = (int)(months / plan.IntervalDefinition.IntervalCount);
 
-                if (monthsXXX % plan.IntervalDefinition.IntervalCount == 0)
+                if (months % plan.IntervalDefinition.IntervalCount == 0)
                 {
                     if (plan.IntervalDefinition.ExtraInfo != null &&
                         plan.IntervalDefinition.ExtraInfo != string.Empty &&
                         plan.IntervalDefinition.ExtraInfo.ToUpper() != "NO" &&
-                        divdm >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                        repeats >= int.Parse(plan.IntervalDefinition.ExtraInfo))
                     {
                         return false;
                     }
@@ -256,24 +257,24 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                     {
                         if (plan.IntervalDefinition.DayOrderNumber != null)
                         {
-                            int d1 = (int)plan.IntervalDefinition.Day;
-                            int d2 = (int)plan.IntervalDefinition.DayOrderNumber;
+                            int weekDay = (int)plan.IntervalDefinition.Day;
+                            int dayOrderNumber = (int)plan.IntervalDefinition.DayOrderNumber;
 
                             int iteration = 0;
                             DateTime start = (DateTime)plan.StartDate;
                             DateTime end = start;
 
-                            // The loop finds the d2-th occurrence of weekday d1 in the checked
-                            // month. For example, Day=Tuesday and DayOrderNumber=2 picks the
+                            // The loop finds the dayOrderNumber-th occurrence of weekDay in the
+                            // checked month. For example, Day=Tuesday and DayOrderNumber=2 picks the
                             // second Tuesday. If the month has no such occurrence, start and end
                             // stay equal, so the date is not allowed.
                             for (int c = 1; c <= DateTime.DaysInMonth(date.Year, date.Month); c++)
                             {
                                 DateTime d = new DateTime(date.Year, date.Month, c);
 
-                                if ((int)d.DayOfWeek.ToWeekDay() == d1)
+                                if ((int)d.DayOfWeek.ToWeekDay() == weekDay)
                                 {
-                                    if (++iteration == d2)
+                                    if (++iteration == dayOrderNumber)
                                     {
                                         int year = date.Year;
                                         int month = date.Month;
@@ -359,15 +360,15 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             {
                 // Calendar days from StartDate's day, so the remainder is zero on every day that has
                 // an occurrence, whatever date's time of day.
-                double div = (date.Date - ((DateTime)plan.StartDate).Date).TotalDays;
-                double divdm = div / plan.IntervalDefinition.IntervalCount;
-                double remainder = div % plan.IntervalDefinition.IntervalCount;
+                double days = (date.Date - ((DateTime)plan.StartDate).Date).TotalDays;
+                double repeats = days / plan.IntervalDefinition.IntervalCount;
+                double remainder = days % plan.IntervalDefinition.IntervalCount;
                 if (remainder == 0)
                 {
                     if (plan.IntervalDefinition.ExtraInfo != null &&
                         !plan.IntervalDefinition.ExtraInfo.ToUpper().Equals("NO") &&
                         !plan.IntervalDefinition.ExtraInfo.Equals(string.Empty) &&
-                        divdm >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                        repeats >= int.Parse(plan.IntervalDefinition.ExtraInfo))
                     {
                         // Once the repeat cap is reached, the plan never starts again.
                         return DateTime.MaxValue;
@@ -413,15 +414,15 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             {
                 // The cast applies to TotalDays before the division, so this is integer week
                 // division. Dividing by IntervalCount may also truncate, depending on its type.
-                int wb = (int)(date - (DateTime)plan.StartDate).TotalDays / 7;
-                double div = wb / plan.IntervalDefinition.IntervalCount;
-                double remainder = wb % plan.IntervalDefinition.IntervalCount;
+                int weeks = (int)(date - (DateTime)plan.StartDate).TotalDays / 7;
+                double repeats = weeks / plan.IntervalDefinition.IntervalCount;
+                double remainder = weeks % plan.IntervalDefinition.IntervalCount;
                 if (remainder == 0)
                 {
                     if (plan.IntervalDefinition.ExtraInfo != null &&
                         plan.IntervalDefinition.ExtraInfo != string.Empty &&
                         plan.IntervalDefinition.ExtraInfo.ToUpper() != "NO" &&
-                        div >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                        repeats >= int.Parse(plan.IntervalDefinition.ExtraInfo))
                     {
                         return DateTime.MaxValue;
                     }
@@ -468,15 +469,15 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             }
             else if (plan.IntervalDefinition.Type == Configuration.Types.TimeIntervalDefinition.TimeIntervalBaseType.Month)
             {
-                int dm = DaysTool.GetMonthsDifference((DateTime)plan.StartDate, date);
-                double div = dm / plan.IntervalDefinition.IntervalCount;
-                double remainder = dm % plan.IntervalDefinition.IntervalCount;
+                int months = DaysTool.GetMonthsDifference((DateTime)plan.StartDate, date);
+                double repeats = months / plan.IntervalDefinition.IntervalCount;
+                double remainder = months % plan.IntervalDefinition.IntervalCount;
                 if (remainder == 0)
                 {
                     if (plan.IntervalDefinition.ExtraInfo != null &&
                         plan.IntervalDefinition.ExtraInfo != string.Empty &&
                         plan.IntervalDefinition.ExtraInfo.ToUpper() != "NO" &&
-                        div >= int.Parse(plan.IntervalDefinition.ExtraInfo))
+                        repeats >= int.Parse(plan.IntervalDefinition.ExtraInfo))
                     {
                         return DateTime.MaxValue;
                     }
@@ -485,8 +486,8 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                     {
                         if (plan.IntervalDefinition.DayOrderNumber != null)
                         {
-                            int d1 = (int)plan.IntervalDefinition.Day;
-                            int d2 = (int)plan.IntervalDefinition.DayOrderNumber;
+                            int weekDay = (int)plan.IntervalDefinition.Day;
+                            int dayOrderNumber = (int)plan.IntervalDefinition.DayOrderNumber;
 
                             int iteration = 0;
                             DateTime start = (DateTime)plan.StartDate;
@@ -496,9 +497,9 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                             {
                                 DateTime d = new DateTime(date.Year, date.Month, c);
 
-                                if ((int)d.DayOfWeek.ToWeekDay() == d1)
+                                if ((int)d.DayOfWeek.ToWeekDay() == weekDay)
                                 {
-                                    if (++iteration == d2)
+                                    if (++iteration == dayOrderNumber)
                                     {
                                         int year = date.Year;
                                         int month = date.Month;

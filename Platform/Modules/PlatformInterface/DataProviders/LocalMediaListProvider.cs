@@ -137,7 +137,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.DataProviders {
             private readonly T[] _list;
             private readonly object _listLock = new object();
             private readonly Random _randomGenerator;
-            private volatile int _actualListTrail;
+            private volatile int _insertedCount;
 
             public SelfShufflingList(int capacity) {
                 lock(_listLock) {
@@ -151,25 +151,25 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.DataProviders {
                 lock(_listLock) {
                     // The index is drawn from 0..n, where n counts every item inserted so far,
                     // including ones that were dropped.
-                    var nextIndex = _randomGenerator.Next(_actualListTrail + 1);
+                    var nextIndex = _randomGenerator.Next(_insertedCount + 1);
                     // Once more items than capacity have arrived, the new item is dropped with
                     // probability 1 - capacity/(n+1).
                     if(nextIndex >= _list.Length) {
-                        _actualListTrail++;
+                        _insertedCount++;
                         return;
                     }
-                    if (nextIndex == _actualListTrail) {
-                        _list[_actualListTrail] = value;
-                        _actualListTrail++;
+                    if (nextIndex == _insertedCount) {
+                        _list[_insertedCount] = value;
+                        _insertedCount++;
                         return;
                     }
                     // While the array is still filling, the displaced item moves to the end; once
                     // it is full, the item at nextIndex is overwritten.
-                    if (_actualListTrail < _list.Length) {
-                        _list[_actualListTrail] = _list[nextIndex];
+                    if (_insertedCount < _list.Length) {
+                        _list[_insertedCount] = _list[nextIndex];
                     }
                     _list[nextIndex] = value;
-                    _actualListTrail++;
+                    _insertedCount++;
                 }
             }
 
@@ -177,7 +177,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.DataProviders {
             /// The counter keeps growing past capacity, so the size is clamped to the array length.
             /// </summary>
             public T[] ToArray() {
-                var size = Math.Min(_list.Length, _actualListTrail);
+                var size = Math.Min(_list.Length, _insertedCount);
                 if(size <= 0) {
                     return new T[0];
                 }
@@ -209,7 +209,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.DataProviders {
                     // it finds the insert position; a new item is placed after equal keys, so the
                     // order of equal keys is kept.
                     for(var i = _lastItemIndex; i >= -1; i--) {
-                        if((i == -1) || !Cmp(_list[i].Key.CompareTo(key), _sortDirection)) {
+                        if((i == -1) || !MustMoveRight(_list[i].Key.CompareTo(key), _sortDirection)) {
                             // When the list is full and the new item belongs after the last slot,
                             // it is dropped.
                             if(i != (_list.Length - 1)) {
@@ -246,7 +246,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.DataProviders {
             /// Returns true if the existing key must move right of the new key: when it is greater
             /// in ascending order, or smaller in descending order.
             /// </summary>
-            private static bool Cmp(int compareTo, SortDirection sortDirection) {
+            private static bool MustMoveRight(int compareTo, SortDirection sortDirection) {
                 return sortDirection == SortDirection.Ascending
                   ? compareTo > 0
                   : compareTo < 0;

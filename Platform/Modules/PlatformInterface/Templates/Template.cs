@@ -93,9 +93,9 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Templates
             // the lower ones; regions with equal Z keep their configured order.
             foreach (var item in TemplateSettings.Regions.OrderBy(k => k.Z).ToArray())
             {
-                var tmpTR = new TemplateRegion<T>(item, ContainerSize, logger);
-                canvas.Children.Add(tmpTR.Display);
-                Regions.Add(tmpTR);
+                var region = new TemplateRegion<T>(item, ContainerSize, logger);
+                canvas.Children.Add(region.Display);
+                Regions.Add(region);
             }
             // Subscribed after every region exists so that each one is moved when the canvas is
             // first laid out.
@@ -107,7 +107,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Templates
             foreach (var region in Regions)
             {
                 // Each region recalculates its position from the new canvas size.
-                region.ChangeLocation(new Size(sizeChangedEventArgs.NewSize.Width, sizeChangedEventArgs.NewSize.Height));
+                region.ChangeLocation(sizeChangedEventArgs.NewSize);
             }
         }
         #endregion

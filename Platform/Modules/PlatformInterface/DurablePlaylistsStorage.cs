@@ -23,7 +23,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface
             {
                 if (!INSTANCES.ContainsKey(type))
                     INSTANCES.Add(type, new ScheduleSet<T>());
-                return (ScheduleSet<T>)(INSTANCES[type]);
+                return (ScheduleSet<T>)INSTANCES[type];
             }
         }
 
@@ -36,9 +36,9 @@ namespace Lorvalor.Platform.Modules.PlatformInterface
                 // GetSchedules.
                 instances = INSTANCES.ToArray();
             }
-            foreach (var kvScheduleSet in instances)
+            foreach (var instance in instances)
             {
-                kvScheduleSet.Value.Reset();
+                instance.Value.Reset();
             }
         }
 

@@ -61,13 +61,13 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             var applicableUtilization = schedulable.Sum(li => li.Key.ScheduleTime.TotalSeconds / li.Key.SchedulePeriod.TotalSeconds);
 
             var deadlines = schedulable.Where(li => li.Value.Deadline <= time);
-            var topLevelReadyPrio = deadlines.Max(li => (int?)li.Key.SchedulePriority);
+            var topLevelReadyPriority = deadlines.Max(li => (int?)li.Key.SchedulePriority);
             // Share of the highest-priority items that are already due; above 1.0 they cannot all
             // meet their deadlines.
-            double topLevelDeadlineShare = topLevelReadyPrio == null
+            double topLevelDeadlineShare = topLevelReadyPriority == null
                 ? 0
                 : deadlines
-                    .Where(li => li.Key.SchedulePriority == topLevelReadyPrio)
+                    .Where(li => li.Key.SchedulePriority == topLevelReadyPriority)
                     .Sum(li => li.Key.ScheduleTime.TotalSeconds / li.Key.SchedulePeriod.TotalSeconds);
 
             // The last picked item is always excluded, so a single-item playlist only gets an item
@@ -77,7 +77,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
             if (PreviousConstraint != null)
             {
-                // fltering
+                // filtering
                 accept = accept
                     .Where(li => PreviousConstraint.CanSchedule(li.Key, lastScheduled));
             }
@@ -93,25 +93,24 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                 ? sorted.OrderByDescending(li => li.Key.SchedulePriority)
                 : sorted;
 
-            var datewse = sorted.Where(li => li.Value.Deadline <= time);
+            var dueItems = sorted.Where(li => li.Value.Deadline <= time);
 
-            // Despite its name, isEmpty is true when some item is due.
-            var isEmpty = datewse.Any();
-            underUtilizationCount += isEmpty ? 0 : 1;
+            var anyDue = dueItems.Any();
+            underUtilizationCount += anyDue ? 0 : 1;
 
             // When nothing is due, picks instead by period against the average spacing so far
             // (time divided by times played). This ignores lastScheduled and PreviousConstraint.
-            datewse = isEmpty
-                ? datewse
+            dueItems = anyDue
+                ? dueItems
                 : schedulable
                     .OrderBy(li => li.Key.SchedulePeriod.TotalSeconds - li.Key.ScheduleTime.TotalSeconds)
                     .OrderBy(
                         li =>
                             li.Key.SchedulePeriod.TotalSeconds/(time/li.Value.PlayedTimes));
 
-            if (datewse != null && datewse.Any())
+            if (dueItems != null && dueItems.Any())
             {
-                KeyValuePair<T, ItemInfo> item = datewse.First();
+                KeyValuePair<T, ItemInfo> item = dueItems.First();
                 // The deadline grows by one period per play, so an item is due again one period
                 // after its last due time.
                 items[item.Key].Deadline += item.Key.SchedulePeriod.TotalSeconds;
@@ -179,7 +178,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                 if (schedule == null || items == null) return default(DateTime);
                 DateTime now = DateTime.Now;
 
-                DateTime nextCanBeScheduledItemSchedConstr = schedule.NextValidScheduleHint();
+                DateTime nextCanBeScheduledItemScheduleConstraint = schedule.NextValidScheduleHint();
 
                 // Seconds until the nearest future deadline among items whose plans allow playing
                 // now; 0 when there is none.
@@ -189,7 +188,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                     .Select(li => li.Value.Deadline).FirstOrDefault() - time, 0);
                 DateTime nextCanBeScheduledItemDeadline = deadline != 0 ? now.AddSeconds(deadline) : default(DateTime);
 
-                List<DateTime> hints = new List<DateTime>() { nextCanBeScheduledItemSchedConstr, nextCanBeScheduledItemDeadline };
+                List<DateTime> hints = new List<DateTime>() { nextCanBeScheduledItemScheduleConstraint, nextCanBeScheduledItemDeadline };
 
                 // Returns the earliest hint not in the past, or default(DateTime) when no hint
                 // qualifies.
