@@ -37,8 +37,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.DataProviders {
         public Task ScanFolder(string path) {
             // The scan runs on a pool thread, so the callback is invoked off the UI thread and
             // must be thread safe.
-            var scanningTask = Task.Factory.StartNew(() => ScanFolder(path, 0));
-            return scanningTask;
+            return Task.Factory.StartNew(() => ScanFolder(path, 0));
         } 
 
         private void ScanFolder(string path, int level) {

@@ -318,9 +318,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
 
         private IContentStructureSettings<MediumSettings> ContentStructureSettingsFromFilename(FilePath filepath, string id)
         {
-            var source = filepath;
             var type = Path.GetExtension(filepath)?.ToLowerInvariant();
-            var path = filepath;
             string name = Path.GetFileName(filepath);
 
             MediaKind kind = MimeTypeConvertor.MediaKindFromExtension(type);
@@ -339,7 +337,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             }
             
 
-            var medium = new MediumSettings(id, name, source, path, null, mimeType, stretch, 0, playtime, null, volume, null);
+            var medium = new MediumSettings(id, name, filepath, filepath, null, mimeType, stretch, 0, playtime, null, volume, null);
 
 
             return new SimpleContentSettings<MediumSettings>(medium, null, null, 0, 1);

@@ -86,30 +86,30 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
         }
 
         /// <summary>
-        /// Returns the index of the first allowed entry at or after newId. With entries allowed as
+        /// Returns the index of the first allowed entry at or after newIndex. With entries allowed as
         /// [no, yes, no, yes], SetContent(0) sets current to index 1 and next to index 3, and
-        /// returns 1. An empty list returns newId and leaves both properties unchanged.
+        /// returns 1. An empty list returns newIndex and leaves both properties unchanged.
         /// </summary>
-        protected int SetContent(int newId)
+        protected int SetContent(int newIndex)
         {
             if (PlaylistContent.Count <= 0)
-                return newId;
+                return newIndex;
 
             IContentStructureSettings<T> currentContent = null;
             IContentStructureSettings<T> nextContent = null;
 
             while (currentContent == null)
             {
-                if (PlaylistContent.Count <= newId)
+                if (PlaylistContent.Count <= newIndex)
                     break;
 
-                if (CheckMediaPlanValidity(PlaylistContent[newId].MediaPlan))
+                if (CheckMediaPlanValidity(PlaylistContent[newIndex].MediaPlan))
                 {
-                    currentContent = PlaylistContent[newId];
+                    currentContent = PlaylistContent[newIndex];
                 }
                 else
                 {
-                    newId++;
+                    newIndex++;
                 }
             }
 
@@ -117,7 +117,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             {
                 // NextContent is the next allowed entry after the current one, or null. It never
                 // wraps to the start.
-                int i = newId + 1;
+                int i = newIndex + 1;
                 while (nextContent == null)
                 {
                     if (PlaylistContent.Count <= i)
@@ -135,7 +135,7 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
             }
             CurrentContent = currentContent;
             NextContent = nextContent;
-            return newId;
+            return newIndex;
         }
 
         private bool CheckMediaPlanValidity(List<Configuration.Types.MediaPlan> mediaPlan)
