@@ -1569,9 +1569,7 @@ namespace Lorvalor.Platform.Modules.IO.Keyboard.ViewModel
             this.VkL = new KeyViewModel(this, keyAssignmentSet.VkL);
             this.VkZ = new KeyViewModel(this, keyAssignmentSet.VkZ);
             this.VkX = new KeyViewModel(this, keyAssignmentSet.VkX);
-            this.VkC
-
-                 = new KeyViewModel(this, keyAssignmentSet.VkC);
+            this.VkC = new KeyViewModel(this, keyAssignmentSet.VkC);
             this.VkV = new KeyViewModel(this, keyAssignmentSet.VkV);
             this.VkB = new KeyViewModel(this, keyAssignmentSet.VkB);
             this.VkN = new KeyViewModel(this, keyAssignmentSet.VkN);
