@@ -20,8 +20,7 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View.Templates
             var button = item as ButtonViewModel;
             // Builds the resource key from the icon name, for example "Play" to "PlayIcon".
             // Non-button elements or a missing key give null.
-            var result = (button != null) ? element.TryFindResource(button.IconName + "Icon") as DataTemplate : null;
-            return result;
+            return (button != null) ? element.TryFindResource(button.IconName + "Icon") as DataTemplate : null;
         }
     }
 }
