@@ -93,24 +93,24 @@ namespace Lorvalor.Platform.Modules.PlatformInterface.Schedule
                 ? sorted.OrderByDescending(li => li.Key.SchedulePriority)
                 : sorted;
 
-            var dueItems = sorted.Where(li => li.Value.Deadline <= time);
+            var candidates = sorted.Where(li => li.Value.Deadline <= time);
 
-            var anyDue = dueItems.Any();
+            var anyDue = candidates.Any();
             underUtilizationCount += anyDue ? 0 : 1;
 
             // When nothing is due, picks instead by period against the average spacing so far
             // (time divided by times played). This ignores lastScheduled and PreviousConstraint.
-            dueItems = anyDue
-                ? dueItems
+            candidates = anyDue
+                ? candidates
                 : schedulable
                     .OrderBy(li => li.Key.SchedulePeriod.TotalSeconds - li.Key.ScheduleTime.TotalSeconds)
                     .OrderBy(
                         li =>
                             li.Key.SchedulePeriod.TotalSeconds/(time/li.Value.PlayedTimes));
 
-            if (dueItems != null && dueItems.Any())
+            if (candidates != null && candidates.Any())
             {
-                KeyValuePair<T, ItemInfo> item = dueItems.First();
+                KeyValuePair<T, ItemInfo> item = candidates.First();
                 // The deadline grows by one period per play, so an item is due again one period
                 // after its last due time.
                 items[item.Key].Deadline += item.Key.SchedulePeriod.TotalSeconds;

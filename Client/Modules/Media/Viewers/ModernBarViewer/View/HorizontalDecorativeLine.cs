@@ -32,9 +32,9 @@ namespace Lorvalor.Client.Modules.Media.Viewers.ModernBarViewer.View
             var penThickness = BorderThickness.Right;
             // Insets both ends by 14% of the height. For example, a height of 50 gives 7, so the
             // line runs from y=7 to y=43.
-            var bottomMargin = ActualHeight / 100 * 14;
-            var topPoint = new Point(ActualWidth - penThickness, bottomMargin);
-            var bottomPoint = new Point(topPoint.X, ActualHeight - bottomMargin);
+            var verticalInset = ActualHeight / 100 * 14;
+            var topPoint = new Point(ActualWidth - penThickness, verticalInset);
+            var bottomPoint = new Point(topPoint.X, ActualHeight - verticalInset);
 
             dc.DrawLine(new Pen(BorderBrush, penThickness), topPoint, bottomPoint);
         }

@@ -21,10 +21,10 @@ namespace Lorvalor.Platform.Modules.Media.Viewers.ModernBarViewer.View
         protected override void OnRender(DrawingContext dc)
         {
             var penThickness = BorderThickness.Right;
-            var bottomMargin = ActualHeight / 100 * 14;
+            var verticalInset = ActualHeight / 100 * 14;
             // The pen is centred on the line, so half its thickness in from the edge.
-            var topPoint = new Point(ActualWidth - penThickness / 2, bottomMargin);
-            var bottomPoint = new Point(topPoint.X, ActualHeight - bottomMargin);
+            var topPoint = new Point(ActualWidth - penThickness / 2, verticalInset);
+            var bottomPoint = new Point(topPoint.X, ActualHeight - verticalInset);
             dc.DrawLine(new Pen(BorderBrush, penThickness), topPoint, bottomPoint);
         }
     }
